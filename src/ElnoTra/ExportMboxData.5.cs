@@ -11,10 +11,7 @@ namespace ElnoTra {
     using System.Windows.Forms;
     using Aspose.Email.Mapi;
     using Microsoft.Exchange.WebServices.Data;
-    using Aspose.Email.Mail;
     using Aspose.Email;
-    using Aspose.Email.Exchange;
-    using Aspose.Email.Tools.Search;
     public partial class ExportMboxData : Form {
         /// <summary>
         /// Fills dir.MBOXMessageList and dir.MBOXMessageHeaderList from one of two sources. If the
@@ -200,7 +197,7 @@ namespace ElnoTra {
                             // message, since only the else branch appends. The start flag keeps
                             // the very first line from flushing an empty buffer, so that line is
                             // appended as ordinary content instead.
-                            foreach (string line in this.ReadLines(file)) {
+                            foreach (string line in ReadLines(file)) {
                                 if (line.StartsWith(StringLookup.Strings.ktA4wwUXLP(494)) && !start) {
                                     string eml = email.ToString();
                                     // The temp file name comes from the zero-based message index

@@ -10,13 +10,11 @@ using System.Net.Security;
 
 using Aspose.Email.Mapi;
 using Aspose.Email;
-using Paravit;
+using Welbelix;
 using System.Management;
 using Aspose.Email.Storage.Pst;
 using System.Windows.Forms.ComponentModel;
-using Aspose.Email.Clients.Exchange;
 using System.Security.Cryptography.X509Certificates;
-using Aspose.Email.Clients;
 
 namespace ElnoTra
 {
@@ -41,6 +39,8 @@ namespace ElnoTra
         private string mboxFileName;
 
         private int processedCount;
+
+        private int Cqly2LeqA;
 
         private string currentFileName;
 

@@ -106,7 +106,7 @@ namespace ElnoTra
         /// its .eml files, and any other path is parsed as a mailbox text file split on "From - "
         /// lines.
         /// </summary>
-        private void AddSelectedMailboxes(ElnoTra.clsFolderList pFolder)
+        private void AddSelectedMailboxes(clsFolderList pFolder)
         {
             DirectoryInfo di;
             try

@@ -1,21 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 
 namespace ElnoTra
 {
-    public class FolderList
+    public class clsFolderList
     {
         //Used to store all folders in 'ListOfFolder' linked list
         public String foldername;
         public String folderpath;
         public int record;
         public String type;
-        public FolderList Next;   //pointer to next item in the list
+        public clsFolderList Next;   //pointer to next item in the list
+        public TreeNode TreeNode;
+        public List<Mime> MBOXMessageList;
+        public List<clsMessageHeader> MBOXMessageHeaderList;
 
         /// <summary>
-        /// '<c>FolderList</c>' constructor
+        /// '<c>clsFolderList</c>' constructor
         /// </summary>
-        public FolderList()
+        public clsFolderList()
         {
         }
     }
@@ -23,7 +28,7 @@ namespace ElnoTra
     public class ListOfFolder
     {
         private int FolderCount;
-        public FolderList Head;
+        public clsFolderList Head;
         /// <summary>
         /// '<c>ListOfFolder</c>' constructor
         /// </summary>
@@ -47,12 +52,12 @@ namespace ElnoTra
         /// <summary>
         /// '<c>Add</c>' add new folder item in ListOfFolder list
         /// </summary>
-        public int Add(FolderList NewItem)
+        public int Add(clsFolderList NewItem)
         {
             //Given a pointer to a list and a Item to be added as the parameters
             // adds a new node to the linked list with Item as the contents.
 
-            FolderList TmpItem = new FolderList();
+            clsFolderList TmpItem = new clsFolderList();
             // The node passed in is linked directly, not copied, so its Next is overwritten and it
             // must not already sit in another list.
             TmpItem = NewItem;  // Contents of new node.
@@ -65,9 +70,9 @@ namespace ElnoTra
         /// <summary>
         /// '<c>Retrieve</c>' get item from ListOfFolder list
         /// </summary>
-        public FolderList Retrieve(int Position)
+        public clsFolderList Retrieve(int Position)
         {
-            FolderList Travel;
+            clsFolderList Travel;
             Travel = Head;
             int K = 0;
             // Position 0 is the newest item. A position at or past Count returns null; a negative
@@ -90,7 +95,7 @@ namespace ElnoTra
             {
                 return false;
             }
-            FolderList Temp = Head.Next;
+            clsFolderList Temp = Head.Next;
             // Removes the second node, never Head itself; with a single node Temp is null and
             // Temp.Next throws NullReferenceException.
             Head.Next = Temp.Next;   //link the list around the Temp item

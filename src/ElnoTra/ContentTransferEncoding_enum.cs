@@ -1,0 +1,8 @@
+namespace ElnoTra
+{
+    public enum ContentTransferEncoding_enum
+    {
+        QuotedPrintable,
+        Base64
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ElnoTra.Tests
+{
+    /// <summary>
+    /// Drives the program's forms as a user would, on the test's own thread.
+    /// </summary>
+    internal static class Gui
+    {
+        /// <summary>
+        /// Pumps the messages of this thread until the condition holds.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition, int seconds = 30)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("The program did not get there in time.");
+                }
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public static void Call(object owner, string method, params object[] arguments)
+        {
+            owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, arguments);
+        }
+
+        public static ElnoTra OpenMainWindow()
+        {
+            ElnoTra window = new ElnoTra();
+            window.Show();
+            WaitFor(() => window.Text.Contains("Version"));
+            return window;
+        }
+    }
+
+    /// <summary>
+    /// Answers every window that opens while it lives: a message box is closed with Answer and
+    /// its text kept; any other window goes to the handler.
+    /// </summary>
+    internal sealed class Dialogs : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+        private readonly HashSet<Form> seen = new HashSet<Form>();
+        private readonly Action<Form> handler;
+        public readonly List<string> Texts = new List<string>();
+        public DialogResult Answer = DialogResult.OK;
+
+        public Dialogs(Action<Form> handler = null)
+        {
+            this.handler = handler;
+            seen.UnionWith(Application.OpenForms.Cast<Form>());
+            timer.Tick += (sender, e) => Answer_Open_Windows();
+            timer.Start();
+        }
+
+        private void Answer_Open_Windows()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!form.Visible || !seen.Add(form))
+                {
+                    continue;
+                }
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (text != null)
+                {
+                    lock (Texts)
+                    {
+                        Texts.Add((string)text.GetValue(form));
+                    }
+                    DialogResult answer = Answer;
+                    form.BeginInvoke((MethodInvoker)(() => form.DialogResult = answer));
+                }
+                else if (handler != null)
+                {
+                    form.BeginInvoke((MethodInvoker)(() => handler(form)));
+                }
+            }
+        }
+
+        public void WaitForText(string text, int seconds = 60)
+        {
+            Gui.WaitFor(() => { lock (Texts) return Texts.Any(t => t.Contains(text)); }, seconds);
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+}

@@ -651,7 +651,7 @@ namespace ElnoTra
                     {
                         try
                         {
-                            string subTree = directoryPath.Substring(directoryPath.LastIndexOf('\\') + 1, directoryPath.Length - directoryPath.LastIndexOf('\\') - 1);
+                            string subTree = directoryPath.Substring(directoryPath.LastIndexOfAny(new[] { '\\', '/' }) + 1);
                             TreeNode parentNode1 = new TreeNode(subTree);
                             parentNode1.Checked = true;
                             parentNode1.ImageIndex = 0;

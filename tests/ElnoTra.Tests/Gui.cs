@@ -42,6 +42,64 @@ namespace ElnoTra.Tests
             owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, arguments);
         }
 
+        /// <summary>
+        /// A fresh copy of the sample mailbox folder: Inbox.mbox (three messages), Archive/Old.mbox
+        /// and Saved/ with two .eml files.
+        /// </summary>
+        public static string CopySample()
+        {
+            string source = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sample");
+            string target = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ElnoTraTests", Guid.NewGuid().ToString("N"));
+            foreach (string file in System.IO.Directory.GetFiles(source, "*", System.IO.SearchOption.AllDirectories))
+            {
+                string copy = target + file.Substring(source.Length);
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(copy));
+                System.IO.File.Copy(file, copy);
+            }
+            return target;
+        }
+
+        /// <summary>
+        /// Opens the main window and loads the folder through toolbar Browse and its dialog.
+        /// </summary>
+        public static ElnoTra OpenMailbox(string folder)
+        {
+            ElnoTra window = OpenMainWindow();
+            using (Dialogs dialogs = new Dialogs(form =>
+            {
+                form.Controls["folderTextBox"].Text = folder;
+                ((Button)form.Controls["loadButton"]).PerformClick();
+            }))
+            {
+                ToolStrip toolStrip = Field<ToolStrip>(window, "mainToolStrip");
+                toolStrip.Items["browseButton"].PerformClick();
+                dialogs.WaitForText("MBOX Files Successfully Loaded!!!!");
+            }
+            return window;
+        }
+
+        /// <summary>
+        /// Selects the tree node with that path below the root and waits for its messages.
+        /// </summary>
+        public static Welbelix.FastObjectListView SelectNode(ElnoTra window, string relativePath, int messages)
+        {
+            TreeView tree = Field<TreeView>(window, "mailBoxTreeView");
+            Welbelix.FastObjectListView list = Field<Welbelix.FastObjectListView>(window, "messageListView");
+            tree.SelectedNode = FindNode(tree.Nodes[0], relativePath);
+            WaitFor(() => tree.Enabled && list.GetItemCount() == messages);
+            return list;
+        }
+
+        public static TreeNode FindNode(TreeNode root, string relativePath)
+        {
+            TreeNode node = root;
+            foreach (string name in relativePath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                node = node.Nodes.Cast<TreeNode>().Single(child => child.Text == name);
+            }
+            return node;
+        }
+
         public static ElnoTra OpenMainWindow()
         {
             ElnoTra window = new ElnoTra();

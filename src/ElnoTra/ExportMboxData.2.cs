@@ -401,22 +401,21 @@ namespace ElnoTra
 											int count1 = 0;
 											// ReadLines is enumerated lazily in the foreach below,
 											// so read errors surface inside the inner try and end
-											// the file's processing at that point.
-											IEnumerable<string> lines = ReadLines(Quarantine);
+											// the file's processing at that point. A closing
+											// separator flushes the last message.
+											IEnumerable<string> lines = ReadLines(Quarantine).Concat(new[] { "From -" });
 											try
 											{
 												foreach (var line in lines)
 												{
 
-													// A line starting with lowercase "from -" starts a
-													// new message and flushes the one collected so far.
-													// addedLine is false from the second line on, so a
-													// separator on the first line is ignored. The test
-													// is case-sensitive, and the separator line itself
-													// is never appended to any message. Lines collected
-													// after the last separator are never flushed, so the
-													// final message in the file is not converted.
-													if (line.StartsWith("from -") && addedLine == false)
+													// A line starting with "From -" starts a new message
+													// and flushes the one collected so far. addedLine is
+													// false from the second line on, so a separator on
+													// the first line is ignored. The test is
+													// case-sensitive, and the separator line itself is
+													// never appended to any message.
+													if (line.StartsWith("From -") && addedLine == false)
 													{
 														// The same trial limit as the directory branch: once
 														// count1 exceeds 30, the rest of the file is
@@ -909,12 +908,12 @@ namespace ElnoTra
 											StringBuilder message = new StringBuilder();
 
 											int count1 = 0;
-											IEnumerable<string> lines = ReadLines(Quarantine);
+											IEnumerable<string> lines = ReadLines(Quarantine).Concat(new[] { "From -" });
 											try
 											{
 												foreach (var line in lines)
 												{
-													if (line.StartsWith("from -") && addedLine == false)
+													if (line.StartsWith("From -") && addedLine == false)
 													{
 														if (SoftwareAs != "DH" && count1 > 30)
 														{
@@ -1376,13 +1375,13 @@ namespace ElnoTra
 											StringBuilder message = new StringBuilder();
 
 											int count1 = 0;
-											IEnumerable<string> lines = ReadLines(Quarantine);
+											IEnumerable<string> lines = ReadLines(Quarantine).Concat(new[] { "From -" });
 											try
 											{
 												foreach (var line in lines)
 												{
 
-													if (line.StartsWith("from -") && addedLine == false)
+													if (line.StartsWith("From -") && addedLine == false)
 													{
 														#region
 														if (SoftwareAs != "DH" && count1 > 30)
@@ -1840,13 +1839,13 @@ namespace ElnoTra
 											StringBuilder message = new StringBuilder();
 
 											int count1 = 0;
-											IEnumerable<string> lines = ReadLines(Quarantine);
+											IEnumerable<string> lines = ReadLines(Quarantine).Concat(new[] { "From -" });
 											try
 											{
 												foreach (var line in lines)
 												{
 
-													if (line.StartsWith("from -") && addedLine == false)
+													if (line.StartsWith("From -") && addedLine == false)
 													{
 														#region
 														if (SoftwareAs != "DH" && count1 > 30)

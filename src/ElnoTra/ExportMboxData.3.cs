@@ -243,10 +243,9 @@ namespace ElnoTra
         {
             try
             {
-                // The path is split on the platform separator, '\' on Windows. A leading or
-                // doubled separator yields an empty segment, which is looked up and created like
-                // any other name.
-                string[] FolderPathArr = FolderPath.Split(Path.DirectorySeparatorChar);
+                // The path is split on the tree's separator, '\'. A leading or doubled separator
+                // yields an empty segment, which is looked up and created like any other name.
+                string[] FolderPathArr = FolderPath.Split('\\');
                 FolderInfo filterFolder = pstStorage.RootFolder;
 
                 foreach (string path in FolderPathArr)
@@ -306,7 +305,7 @@ namespace ElnoTra
         /// <requirements implementing method="SRS VA BE 03" />
         public string AddFolder(string folderPath, string FolderType)
         {
-            string[] FolderPathArr = folderPath.Split(Path.DirectorySeparatorChar);
+            string[] FolderPathArr = folderPath.Split('\\');
 
             // Upper-case and mixed spellings of each type are mapped to one form, so "IPF.NOTE"
             // becomes "IPF.Notes" and "IPF.Junk" becomes "IPF.JunkEmail". Values that are not

@@ -1,8 +1,8 @@
 // Stand-in for Aspose.Email's PST store (paid licence, not used here; no served package writes
 // PST). It is not a PST file: it keeps the store's name, its folders with their classes, and
 // its messages as Outlook .msg files, in one zip archive at the .pst path, which FromFile
-// opens again. Entries: ".store" (the name), "<folder path>/.folder" (the folder's class) and
-// "<folder path>/<number>.msg".
+// opens again. Entries: ".store" (the name), "<folder path>.folder" (the folder's class) and
+// "<folder path><number>.msg".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -110,6 +110,10 @@ namespace Aspose.Email.Storage.Pst
         }
     }
 
+    /// <summary>
+    /// A folder's path is its names, each followed by '/': "" is the root, "Inbox/" a folder in
+    /// it; a name may be empty.
+    /// </summary>
     public class FolderInfo
     {
         private readonly PersonalStorage storage;
@@ -125,7 +129,7 @@ namespace Aspose.Email.Storage.Pst
         {
             get
             {
-                return path.Substring(path.LastIndexOf('/') + 1);
+                return path == "" ? "" : path.Substring(Parent(path).Length, path.Length - Parent(path).Length - 1);
             }
         }
 
@@ -133,14 +137,14 @@ namespace Aspose.Email.Storage.Pst
         {
             get
             {
-                return storage.Archive.Entries.Count(entry => Parent(entry.FullName) == path && entry.Name.EndsWith(".msg"));
+                return storage.Archive.Entries.Count(entry => Folder(entry.FullName) == path && entry.Name.EndsWith(".msg"));
             }
         }
 
         public IEnumerable<FolderInfo> EnumerateFolders()
         {
-            return storage.Archive.Entries.Where(entry => entry.Name == ".folder" && Parent(Parent(entry.FullName)) == path)
-                .Select(entry => new FolderInfo(storage, Parent(entry.FullName))).ToList();
+            return storage.Archive.Entries.Where(entry => entry.Name == ".folder" && Folder(entry.FullName) != "" && Parent(Folder(entry.FullName)) == path)
+                .Select(entry => new FolderInfo(storage, Folder(entry.FullName))).ToList();
         }
 
         public FolderInfo AddSubFolder(string name)
@@ -150,8 +154,8 @@ namespace Aspose.Email.Storage.Pst
 
         public FolderInfo AddSubFolder(string name, string folderClass)
         {
-            FolderInfo folder = new FolderInfo(storage, path == "" ? name : path + "/" + name);
-            storage.WriteText(folder.path + "/.folder", folderClass);
+            FolderInfo folder = new FolderInfo(storage, path + name + "/");
+            storage.WriteText(folder.path + ".folder", folderClass);
             return folder;
         }
 
@@ -162,13 +166,20 @@ namespace Aspose.Email.Storage.Pst
 
         public void AddMessage(MapiMessage message)
         {
-            storage.Write((path == "" ? "" : path + "/") + (ContentCount + 1).ToString("D6") + ".msg", message.Save);
+            storage.Write(path + (ContentCount + 1).ToString("D6") + ".msg", message.Save);
         }
 
-        private static string Parent(string entryName)
+        /// <summary>
+        /// The folder that holds an entry.
+        /// </summary>
+        private static string Folder(string entryName)
         {
-            int slash = entryName.LastIndexOf('/');
-            return slash < 0 ? "" : entryName.Substring(0, slash);
+            return entryName.Substring(0, entryName.LastIndexOf('/') + 1);
+        }
+
+        private static string Parent(string folderPath)
+        {
+            return Folder(folderPath.Substring(0, folderPath.Length - 1));
         }
     }
 }

@@ -37,6 +37,11 @@ namespace ElnoTra.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
+        public static void SetField(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
+        }
+
         public static void Call(object owner, string method, params object[] arguments)
         {
             owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, arguments);
@@ -117,13 +122,14 @@ namespace ElnoTra.Tests
     {
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly HashSet<Form> seen = new HashSet<Form>();
-        private readonly Action<Form> handler;
+        public Action<Form> Handler;
         public readonly List<string> Texts = new List<string>();
         public DialogResult Answer = DialogResult.OK;
+        public Action<string> AfterMessage = text => { };
 
         public Dialogs(Action<Form> handler = null)
         {
-            this.handler = handler;
+            Handler = handler;
             seen.UnionWith(Application.OpenForms.Cast<Form>());
             timer.Tick += (sender, e) => Answer_Open_Windows();
             timer.Start();
@@ -146,9 +152,11 @@ namespace ElnoTra.Tests
                     }
                     DialogResult answer = Answer;
                     form.BeginInvoke((MethodInvoker)(() => form.DialogResult = answer));
+                    AfterMessage((string)text.GetValue(form));
                 }
-                else if (handler != null)
+                else if (Handler != null)
                 {
+                    Action<Form> handler = Handler;
                     form.BeginInvoke((MethodInvoker)(() => handler(form)));
                 }
             }

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ElnoTra.Tests
+{
+    public class ExportTests
+    {
+        /// <summary>
+        /// File → Export In Single Click with the destination that Browse would set, Start, and
+        /// the button again once it reads Completed.
+        /// </summary>
+        private static Dictionary<string, List<StoredMessage>> Export(ElnoTra window, string destination, Dialogs dialogs, out int logRows)
+        {
+            ExportMboxData export = null;
+            int rows = -1;
+            dialogs.AfterMessage = text =>
+            {
+                if (text == "Data export completed!")
+                {
+                    rows = Gui.Field<Welbelix.FastObjectListView>(export, "MessageList").GetItemCount();
+                    export.BeginInvoke((MethodInvoker)(() => Gui.Field<Button>(export, "StartButton").PerformClick()));
+                }
+            };
+            dialogs.Handler = form =>
+            {
+                export = (ExportMboxData)form;
+                Gui.SetField(export, "mboxFileName", destination);
+                Gui.Field<Button>(export, "StartButton").PerformClick();
+            };
+            Gui.Field<ToolStripMenuItem>(window, "exportMenuItem").PerformClick();
+            string store = Directory.GetFiles(destination, "*.pst").Single();
+            Gui.WaitFor(() => { try { ZipFile.OpenRead(store).Dispose(); return true; } catch { return false; } });
+            logRows = rows;
+            return StoredMessage.ReadStore(store);
+        }
+
+        [Fact]
+        public void ExportWritesEveryTickedNodeIntoThePstStore()
+        {
+            string folder = Gui.CopySample();
+            string destination = folder + "-out";
+            Directory.CreateDirectory(destination);
+            using (ElnoTra window = Gui.OpenMailbox(folder))
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Gui.FindNode(Gui.Field<TreeView>(window, "mailBoxTreeView").Nodes[0], "Archive").Checked = false;
+                int logRows;
+                Dictionary<string, List<StoredMessage>> store = Export(window, destination, dialogs, out logRows);
+
+                Assert.Equal(new[] { "58", "Data export completed!" }, dialogs.Texts);
+                Assert.Equal(5, logRows);
+                Assert.Equal(new[] { "/", "/Inbox.mbox/", "/Saved/", "/Saved/first.eml/", "/Saved/second.eml/", "Calendar/", "Contacts/", "Drafts/", "Journal/", "Outbox/", "Sent Items/", "Tasks/" },
+                    store.Keys.OrderBy(name => name, System.StringComparer.Ordinal));
+                List<StoredMessage> inbox = store["/Inbox.mbox/"];
+                Assert.Equal(new[] { "Plain hello", "Report attached", "Newsletter" }, inbox.Select(message => message.Subject));
+                Assert.Equal("alice@example.com", inbox[0].SenderEmail);
+                Assert.Equal(new[] { "bob@example.com", "carol@example.com", "dave@example.com" }, inbox[0].RecipientEmails.OrderBy(email => email));
+                Assert.Contains("Dave", inbox[0].DisplayCc);
+                Assert.Contains("Hello Bob, this is plain text.", inbox[0].Body);
+                Assert.Equal("region,total\nnorth,42\n", Encoding.ASCII.GetString(inbox[1].Attachments["report.csv"]));
+                Assert.Contains("News in <b>HTML</b>.", inbox[2].Html);
+                Assert.Equal("Saved one", store["/Saved/first.eml/"].Single().Subject);
+                Assert.Empty(store["/Saved/"]);
+            }
+        }
+
+        [Fact]
+        public void TheLimitedVersionExportsAtMost31MessagesAFolder()
+        {
+            string folder = Gui.CopySample();
+            StringBuilder big = new StringBuilder();
+            for (int i = 1; i <= 35; i++)
+            {
+                big.Append("From - Fri Jan 10 10:00:00 2025\r\nFrom: Bulk <bulk@example.com>\r\nSubject: Bulk " + i + "\r\n\r\nBody " + i + "\r\n\r\n");
+            }
+            File.WriteAllText(Path.Combine(folder, "Big.mbox"), big.ToString());
+            string destination = folder + "-out";
+            Directory.CreateDirectory(destination);
+            using (ElnoTra window = Gui.OpenMailbox(folder))
+            using (Dialogs dialogs = new Dialogs())
+            {
+                int logRows;
+                List<StoredMessage> bulk = Export(window, destination, dialogs, out logRows)["/Big.mbox/"];
+                Assert.Equal(Enumerable.Range(1, 31).Select(i => "Bulk " + i), bulk.Select(message => message.Subject));
+            }
+        }
+
+        [Fact]
+        public void CancelAsksBeforeClosing()
+        {
+            using (ElnoTra window = Gui.OpenMailbox(Gui.CopySample()))
+            using (Dialogs dialogs = new Dialogs())
+            {
+                ExportMboxData export = null;
+                dialogs.Answer = DialogResult.No;
+                dialogs.AfterMessage = text =>
+                {
+                    // Answered No: the dialog stays, and Cancel is clicked again to answer Yes.
+                    dialogs.Answer = DialogResult.Yes;
+                    if (dialogs.Texts.Count == 1)
+                    {
+                        export.BeginInvoke((MethodInvoker)(() => Gui.Field<Button>(export, "CancelButton").PerformClick()));
+                    }
+                };
+                dialogs.Handler = form =>
+                {
+                    export = (ExportMboxData)form;
+                    Gui.Field<Button>(export, "CancelButton").PerformClick();
+                };
+                Gui.Field<ToolStripMenuItem>(window, "exportMenuItem").PerformClick();
+                Assert.Equal(2, dialogs.Texts.Count(text => text == "Are you sure you want to close window?"));
+                Assert.False(export.Visible);
+            }
+        }
+    }
+}

@@ -1487,7 +1487,7 @@ namespace ElnoTra
             oExport.SourceFolderPath = mailBoxPath;
             oExport.treeView = mailBoxTreeView;
             oExport.ProductInfo = pd;
-            oExport.SERVER = "https://Outlook.Office365.com/ews/exchange.asmx";
+            oExport.SERVER = "1";
             oExport.FolderList = folderList;
 
             oExport.FormClosed += new FormClosedEventHandler((sdr, es) => { });

@@ -569,8 +569,9 @@ namespace ElnoTra
                                             int i = 0;
                                             // ReadLines yields lazily and keeps the file open
                                             // until the foreach ends or breaks. A large mailbox
-                                            // file is never loaded whole into memory.
-                                            IEnumerable<string> lines = ReadLines(sPath);
+                                            // file is never loaded whole into memory. A closing
+                                            // separator flushes the last message.
+                                            IEnumerable<string> lines = ReadLines(sPath).Concat(new[] { "From - " });
                                             try
                                             {
                                                 foreach (String line in lines)
@@ -612,11 +613,10 @@ namespace ElnoTra
                                                             // try to save message
                                                             CreateEMLEXCH(path);
 
-                                                            // Loaded and saved counts are both set to i, the
-                                                            // zero-based index of the message just uploaded, so
-                                                            // the row shows one less than the number sent.
-                                                            lstMessage.loaded_message_count = i;
-                                                            lstMessage.saved_message_count = i;
+                                                            // Loaded and saved counts are both set to the
+                                                            // number of messages sent so far.
+                                                            lstMessage.loaded_message_count = i + 1;
+                                                            lstMessage.saved_message_count = i + 1;
                                                             if (pgbImport.InvokeRequired)
                                                             {
                                                                 pgbImport.Invoke((MethodInvoker)delegate
@@ -751,7 +751,7 @@ namespace ElnoTra
                 // not missed by paging.
                 Microsoft.Exchange.WebServices.Data.FolderView folderView = new Microsoft.Exchange.WebServices.Data.FolderView(int.MaxValue);
 
-                string[] folderArray = folderPath.Split(Path.DirectorySeparatorChar);
+                string[] folderArray = folderPath.Split('\\');
                 Microsoft.Exchange.WebServices.Data.Folder currentFolder = Microsoft.Exchange.WebServices.Data.Folder.Bind(service, Microsoft.Exchange.WebServices.Data.WellKnownFolderName.MsgFolderRoot);
                 foreach (string folderName in folderArray)
                 {

@@ -158,11 +158,15 @@ namespace Microsoft.Exchange.WebServices.Data
         }
 
         /// <summary>
-        /// Creates the folder under its parent.
+        /// Creates the folder under its parent, which must not hold one of that name yet.
         /// </summary>
         public void Save(FolderId parentFolderId)
         {
             string directory = Path.Combine(service.FolderPath(parentFolderId), DisplayName);
+            if (Directory.Exists(directory))
+            {
+                throw new InvalidOperationException("A folder with the specified name already exists.");
+            }
             Directory.CreateDirectory(directory);
             File.WriteAllText(Path.Combine(directory, ".folderclass"), FolderClass ?? "");
             Id = new FolderId(Path.Combine(parentFolderId.Path, DisplayName));

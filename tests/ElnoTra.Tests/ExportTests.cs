@@ -73,12 +73,7 @@ namespace ElnoTra.Tests
         public void TheLimitedVersionExportsAtMost31MessagesAFolder()
         {
             string folder = Gui.CopySample();
-            StringBuilder big = new StringBuilder();
-            for (int i = 1; i <= 35; i++)
-            {
-                big.Append("From - Fri Jan 10 10:00:00 2025\r\nFrom: Bulk <bulk@example.com>\r\nSubject: Bulk " + i + "\r\n\r\nBody " + i + "\r\n\r\n");
-            }
-            File.WriteAllText(Path.Combine(folder, "Big.mbox"), big.ToString());
+            Gui.WriteBulkMbox(Path.Combine(folder, "Big.mbox"), 35);
             string destination = folder + "-out";
             Directory.CreateDirectory(destination);
             using (ElnoTra window = Gui.OpenMailbox(folder))

@@ -70,6 +70,19 @@ namespace ElnoTra.Tests
         }
 
         /// <summary>
+        /// Writes an mbox file of that many messages, "Bulk 1" to "Bulk n".
+        /// </summary>
+        public static void WriteBulkMbox(string fileName, int messages)
+        {
+            System.Text.StringBuilder mbox = new System.Text.StringBuilder();
+            for (int i = 1; i <= messages; i++)
+            {
+                mbox.Append("From - Fri Jan 10 10:00:00 2025\r\nFrom: Bulk <bulk@example.com>\r\nSubject: Bulk " + i + "\r\n\r\nBody " + i + "\r\n\r\n");
+            }
+            System.IO.File.WriteAllText(fileName, mbox.ToString());
+        }
+
+        /// <summary>
         /// Opens the main window and loads the folder through toolbar Browse and its dialog.
         /// </summary>
         public static ElnoTra OpenMailbox(string folder)
@@ -136,11 +149,11 @@ namespace ElnoTra.Tests
         {
             Handler = handler;
             seen.UnionWith(Application.OpenForms.Cast<Form>());
-            timer.Tick += (sender, e) => Answer_Open_Windows();
+            timer.Tick += (sender, e) => AnswerOpenWindows();
             timer.Start();
         }
 
-        private void Answer_Open_Windows()
+        private void AnswerOpenWindows()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -55,12 +54,7 @@ namespace ElnoTra.Tests
         public void UploadCreatesEveryTickedNodesMessagesAsReadItems()
         {
             string folder = Gui.CopySample();
-            StringBuilder big = new StringBuilder();
-            for (int i = 1; i <= 35; i++)
-            {
-                big.Append("From - Fri Jan 10 10:00:00 2025\r\nFrom: Bulk <bulk@example.com>\r\nSubject: Bulk " + i + "\r\n\r\nBody " + i + "\r\n\r\n");
-            }
-            File.WriteAllText(Path.Combine(folder, "Big.mbox"), big.ToString());
+            Gui.WriteBulkMbox(Path.Combine(folder, "Big.mbox"), 35);
             string account = NewAccount();
             using (ElnoTra window = Gui.OpenMailbox(folder))
             using (Dialogs dialogs = new Dialogs())

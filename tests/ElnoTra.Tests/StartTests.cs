@@ -13,5 +13,15 @@ namespace ElnoTra.Tests
                 Assert.NotNull(Gui.Field<System.Windows.Forms.TreeView>(window, "mailBoxTreeView"));
             }
         }
+
+        [Fact]
+        public void ExitClosesTheMainWindow()
+        {
+            using (ElnoTra window = Gui.OpenMainWindow())
+            {
+                Gui.Field<System.Windows.Forms.ToolStrip>(window, "mainToolStrip").Items["exitButton"].PerformClick();
+                Gui.WaitFor(() => !window.Visible);
+            }
+        }
     }
 }

@@ -409,12 +409,12 @@ namespace ElnoTra
 												foreach (var line in lines)
 												{
 
-													// A line starting with "From -" starts a new message
-													// and flushes the one collected so far. addedLine is
-													// false from the second line on, so a separator on
-													// the first line is ignored. The test is
-													// case-sensitive, and the separator line itself is
-													// never appended to any message.
+													// A line starting with "From -" starts a
+													// new message and flushes the one collected so far.
+													// addedLine is false from the second line on, so a
+													// separator on the first line is ignored. The test
+													// is case-sensitive, and the separator line itself
+													// is never appended to any message.
 													if (line.StartsWith("From -") && addedLine == false)
 													{
 														// The same trial limit as the directory branch: once

@@ -161,7 +161,7 @@ namespace Aspose.Email.Storage.Pst
 
         public string RetrieveFullPath()
         {
-            return "\\" + path.Replace('/', '\\');
+            return "\\" + path.TrimEnd('/').Replace('/', '\\');
         }
 
         public void AddMessage(MapiMessage message)

@@ -177,13 +177,16 @@ namespace Welbelix
                     item.SubItems.Add(text);
                 }
                 object image = column == null || column.ImageGetter == null ? -1 : column.ImageGetter(rowObject);
-                if (item.ImageIndex < 0 && item.ImageKey == "" && image is string)
+                if (item.ImageIndex < 0 && item.ImageKey == "")
                 {
-                    item.ImageKey = (string)image;
-                }
-                else if (item.ImageIndex < 0 && item.ImageKey == "" && image is int && (int)image >= 0)
-                {
-                    item.ImageIndex = (int)image;
+                    if (image is string)
+                    {
+                        item.ImageKey = (string)image;
+                    }
+                    else if (image is int)
+                    {
+                        item.ImageIndex = (int)image;
+                    }
                 }
             }
             return item;

@@ -43,6 +43,7 @@ namespace ElnoTra.Tests
                 Welbelix.FastObjectListView list = Gui.SelectNode(window, "Inbox.mbox", 3);
                 Assert.Equal(new[] { "0", "Plain hello", "\"Alice Smith\" <alice@example.com>;" }, Cells(list, 0));
                 Assert.Equal(new[] { "2", "Newsletter", "\"Carol\" <carol@example.com>;" }, Cells(list, 2));
+                Assert.Equal(new[] { "6", "1", "6" }, Enumerable.Range(0, 3).Select(row => list.Items[row].ImageKey));
 
                 list = Gui.SelectNode(window, "Saved", 2);
                 Assert.Equal(new[] { "Saved one", "Saved two" }, Enumerable.Range(0, 2).Select(row => Cells(list, row)[1]).OrderBy(s => s));

@@ -512,6 +512,7 @@ namespace ElnoTra
                     mailBoxTreeView.Enabled = true;
                 }
 
+                folderList.Clear();
                 BuildTree();
 
             }
@@ -995,6 +996,8 @@ namespace ElnoTra
                         line = reader.ReadLine();
                         if ((line.StartsWith("From ") || reader.EndOfStream) && !firstLine)
                         {
+                            if (!line.StartsWith("From "))
+                                messageText.AppendLine(line);
                             string messageContent = messageText.ToString();
                             string fileName = messageCount.ToString("D6");
                             string messagePath = tempFolder + fileName + ".eml";

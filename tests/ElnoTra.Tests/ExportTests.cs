@@ -31,6 +31,10 @@ namespace ElnoTra.Tests
                 export = (ExportMboxData)form;
                 Gui.SetField(export, "mboxFileName", destination);
                 Gui.Field<Button>(export, "StartButton").PerformClick();
+                // An export that never completes closes after a minute, so that the test fails.
+                Timer deadline = new Timer { Interval = 60000 };
+                deadline.Tick += (sender, e) => { deadline.Dispose(); export.Close(); };
+                deadline.Start();
             };
             Gui.Field<ToolStripMenuItem>(window, "exportMenuItem").PerformClick();
             string store = Directory.GetFiles(destination, "*.pst").Single();
@@ -82,6 +86,29 @@ namespace ElnoTra.Tests
                 int logRows;
                 List<StoredMessage> bulk = Export(window, destination, dialogs, out logRows)["/Big.mbox/"];
                 Assert.Equal(Enumerable.Range(1, 31).Select(i => "Bulk " + i), bulk.Select(message => message.Subject));
+            }
+        }
+
+        [Fact]
+        public void ASecondLoadExportsAndUploadsOnlyTheSecondFolder()
+        {
+            string second = Gui.CopySample() + "-second";
+            Directory.CreateDirectory(second);
+            Gui.WriteBulkMbox(Path.Combine(second, "Big.mbox"), 2);
+            Directory.CreateDirectory(second + "-out");
+            string account = UploadTests.NewAccount();
+            using (ElnoTra window = Gui.OpenMailbox(Gui.CopySample()))
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Gui.Load(window, second);
+                int logRows;
+                Dictionary<string, List<StoredMessage>> store = Export(window, second + "-out", dialogs, out logRows);
+                Assert.Equal(new[] { "Bulk 1", "Bulk 2" }, store["/Big.mbox/"].Select(message => message.Subject));
+                Assert.Equal(2, store.Values.Sum(messages => messages.Count));
+
+                UploadTests.Upload(window, dialogs, "alice@example.com", "secret");
+                Assert.Equal(new[] { "Big.mbox" }, Directory.GetDirectories(account).Select(Path.GetFileName));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(account, "Big.mbox"), "*.eml").Length);
             }
         }
 

@@ -83,11 +83,20 @@ namespace ElnoTra.Tests
         }
 
         /// <summary>
-        /// Opens the main window and loads the folder through toolbar Browse and its dialog.
+        /// Opens the main window and loads the folder.
         /// </summary>
         public static ElnoTra OpenMailbox(string folder)
         {
             ElnoTra window = OpenMainWindow();
+            Load(window, folder);
+            return window;
+        }
+
+        /// <summary>
+        /// Loads the folder into the window through toolbar Browse and its dialog.
+        /// </summary>
+        public static void Load(ElnoTra window, string folder)
+        {
             using (Dialogs dialogs = new Dialogs(form =>
             {
                 form.Controls["folderTextBox"].Text = folder;
@@ -98,7 +107,6 @@ namespace ElnoTra.Tests
                 toolStrip.Items["browseButton"].PerformClick();
                 dialogs.WaitForText("MBOX Files Successfully Loaded!!!!");
             }
-            return window;
         }
 
         /// <summary>

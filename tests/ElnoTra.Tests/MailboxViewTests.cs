@@ -82,6 +82,19 @@ namespace ElnoTra.Tests
         }
 
         [Fact]
+        public void TheLastMessagePreviewsTheFilesLastLine()
+        {
+            string folder = Gui.CopySample();
+            File.WriteAllText(Path.Combine(folder, "Notes.mbox"), "From - Fri Jan 10 10:00:00 2025\r\nFrom: Bob <bob@example.com>\r\nSubject: Reminder\r\n\r\nDo not forget the meeting at three.");
+            using (ElnoTra window = Gui.OpenMailbox(folder))
+            {
+                Gui.SelectNode(window, "Notes.mbox", 1).Items[0].Selected = true;
+                Gui.WaitFor(() => Gui.Field<TextBox>(window, "subjectTextBox").Text == "Reminder");
+                Assert.Contains("Do not forget the meeting at three.", File.ReadAllText(Path.Combine(window.EDBTempPath, "email_body.txt")));
+            }
+        }
+
+        [Fact]
         public void TickingANodeTicksItsChildren()
         {
             using (ElnoTra window = Gui.OpenMailbox(Gui.CopySample()))

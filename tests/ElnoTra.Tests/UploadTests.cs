@@ -12,7 +12,7 @@ namespace ElnoTra.Tests
         /// <summary>
         /// A store with the one account alice@example.com, for the Office 365 stand-in.
         /// </summary>
-        private static string NewAccount()
+        internal static string NewAccount()
         {
             string store = Gui.CopySample() + "-o365";
             Directory.CreateDirectory(Path.Combine(store, "alice@example.com"));
@@ -25,7 +25,7 @@ namespace ElnoTra.Tests
         /// closed through Back once the upload has completed or the connection failed. Gives the
         /// log rows as "path=count".
         /// </summary>
-        private static List<string> Upload(ElnoTra window, Dialogs dialogs, string email, string password)
+        internal static List<string> Upload(ElnoTra window, Dialogs dialogs, string email, string password)
         {
             ExportOffice365 upload = null;
             List<string> rows = new List<string>();

@@ -18,6 +18,9 @@ namespace ElnoTra.Tests
         {
             ExportMboxData export = null;
             int rows = -1;
+            // An export that never completes closes after a minute, so that the test fails.
+            Timer deadline = new Timer { Interval = 60000 };
+            deadline.Tick += (sender, e) => export.Close();
             dialogs.AfterMessage = text =>
             {
                 if (text == "Data export completed!")
@@ -31,12 +34,10 @@ namespace ElnoTra.Tests
                 export = (ExportMboxData)form;
                 Gui.SetField(export, "mboxFileName", destination);
                 Gui.Field<Button>(export, "StartButton").PerformClick();
-                // An export that never completes closes after a minute, so that the test fails.
-                Timer deadline = new Timer { Interval = 60000 };
-                deadline.Tick += (sender, e) => { deadline.Dispose(); export.Close(); };
                 deadline.Start();
             };
             Gui.Field<ToolStripMenuItem>(window, "exportMenuItem").PerformClick();
+            deadline.Dispose();
             string store = Directory.GetFiles(destination, "*.pst").Single();
             Gui.WaitFor(() => { try { ZipFile.OpenRead(store).Dispose(); return true; } catch { return false; } });
             logRows = rows;

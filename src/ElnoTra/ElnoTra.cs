@@ -893,7 +893,7 @@ namespace ElnoTra
                             foreach (FileInfo file in directory.GetFiles())
                             {
                                 string extension = file.Extension;
-                                if (extension == ".eml")
+                                if (extension.ToLower() == ".eml")
                                 {
                                     if (processedCount > 500)
                                     {
@@ -903,7 +903,6 @@ namespace ElnoTra
                                     try
                                     {
                                         Mime message = Mime.Parse(file.FullName);
-                                        mailList.Add(message);
                                         clsMessageHeader header = new clsMessageHeader();
                                         string from = "", cc = "", bcc = "", subject = "", to = "", date = "";
                                         MimeEntity[] entities = message.MimeEntities;
@@ -950,6 +949,7 @@ namespace ElnoTra
                                             progressBar.Value = processedCount;
                                             messageListView.AddObject(header);
                                         }
+                                        mailList.Add(message);
                                         messageHeaderList.Add(header);
                                         processedCount++;
                                         if (subjectLabel.InvokeRequired)
@@ -1444,7 +1444,7 @@ namespace ElnoTra
         }
         private void VideoTutorials_Click(object sender, EventArgs e)
         {
-            OpenUrl(pd.pd_buyurl);
+            OpenUrl(pd.pd_demo_url);
         }
         private void Feedback_Click(object sender, EventArgs e)
         {

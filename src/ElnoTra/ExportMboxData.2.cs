@@ -247,10 +247,10 @@ namespace ElnoTra
 																			else if (maildata.BodyText != null)
 																			{
 																				// Text that contains an HTML doctype is stored with
-																				// the Rtf body type rather than PlainText.
+																				// the Html body type rather than PlainText.
 																				if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																				{
-																					message.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+																					message.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																				}
 																				else
 																				{
@@ -289,12 +289,10 @@ namespace ElnoTra
 																	// exception reach the catch below.
 																	currentFolder.AddMessage(message);
 
-																	// count1 has not been incremented yet, so this shows
-																	// the zero-based index. After the first file
-																	// saved_message_count is 0 while
-																	// loaded_message_count, set below after count1++, is
-																	// 1.
-																	CurrentLogEntry.saved_message_count = count1;
+																	// count1 has not been incremented yet, so count1 + 1
+																	// is the number saved so far, as
+																	// loaded_message_count is after count1++ below.
+																	CurrentLogEntry.saved_message_count = count1 + 1;
 
 																	#region
 
@@ -490,7 +488,7 @@ namespace ElnoTra
 																		{
 																			if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																			}
 																			else
 																			{
@@ -766,7 +764,7 @@ namespace ElnoTra
 																			{
 																				if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																				{
-																					message.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+																					message.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																				}
 																				else
 																				{
@@ -799,10 +797,9 @@ namespace ElnoTra
 																	// zero-based index, so two messages with the same
 																	// subject still get different names. For example
 																	// subject "Re: A/B" at index 4 gives "Re_ A_B4" once
-																	// ':' is also replaced below. If Subject is null
-																	// this throws, and the message is skipped by the
-																	// catch.
-																	string replacce = message.Subject
+																	// ':' is also replaced below. A missing subject
+																	// leaves the index alone.
+																	string replacce = (message.Subject ?? "")
 																		.Replace("-", "_")
 																		.Replace("\\", "_")
 																		.Replace("/", "_")
@@ -812,13 +809,12 @@ namespace ElnoTra
 																	// Replaces every remaining character that is invalid
 																	// in Windows file names with "_".
 																	replacce = string.Join("_", replacce.Split(Path.GetInvalidFileNameChars()));
-																	// Save with only a path writes the MapiMessage in
-																	// its default format under a ".eml" name.
-																	message.Save(desfolderpath + "\\" + replacce + ".eml");
+																	// DefaultEml writes the MapiMessage as EML.
+																	message.Save(desfolderpath + "\\" + replacce + ".eml", Aspose.Email.SaveOptions.DefaultEml);
 																	// Set only after a successful save, so a failed save
 																	// leaves this count unchanged while
 																	// loaded_message_count still advances.
-																	CurrentLogEntry.saved_message_count = count1;
+																	CurrentLogEntry.saved_message_count = count1 + 1;
 																	#region
 
 																	if (this.ProgressBar.InvokeRequired)
@@ -978,7 +974,7 @@ namespace ElnoTra
 																		{
 																			if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																			}
 																			else
 																			{
@@ -1008,10 +1004,8 @@ namespace ElnoTra
 																	{ }
 
 																}
-																// Same naming rule as the directory branch. A null
-																// subject throws here, which drops this message
-																// through the catch below while the loop continues.
-																string replacce = message1.Subject
+																// Same naming rule as the directory branch.
+																string replacce = (message1.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
@@ -1022,7 +1016,7 @@ namespace ElnoTra
 																// A save failure skips the log update for this
 																// message, but the buffer is still cleared and
 																// count1 still advances.
-																message1.Save(desfolderpath + "\\" + replacce + ".eml");
+																message1.Save(desfolderpath + "\\" + replacce + ".eml", Aspose.Email.SaveOptions.DefaultEml);
 																#region
 
 																CurrentLogEntry.loaded_message_count = count1;
@@ -1245,7 +1239,7 @@ namespace ElnoTra
 																			{
 																				if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																				{
-																					message.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+																					message.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																				}
 																				else
 																				{
@@ -1274,7 +1268,7 @@ namespace ElnoTra
 																		catch
 																		{ }
 																	}
-																	string replacce = message.Subject
+																	string replacce = (message.Subject ?? "")
 																		.Replace("-", "_")
 																		.Replace("\\", "_")
 																		.Replace("/", "_")
@@ -1285,7 +1279,7 @@ namespace ElnoTra
 																	// The content is EML through DefaultEml, while only
 																	// the extension is ".mbx".
 																	message.Save(desfolderpath + "\\" + replacce + ".mbx", Aspose.Email.SaveOptions.DefaultEml);
-																	CurrentLogEntry.saved_message_count = count1;
+																	CurrentLogEntry.saved_message_count = count1 + 1;
 																	#region
 
 																	if (this.ProgressBar.InvokeRequired)
@@ -1449,7 +1443,7 @@ namespace ElnoTra
 																		{
 																			if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																			}
 																			else
 																			{
@@ -1478,7 +1472,7 @@ namespace ElnoTra
 																	catch
 																	{ }
 																}
-																string replacce = message1.Subject
+																string replacce = (message1.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
@@ -1709,7 +1703,7 @@ namespace ElnoTra
 																			{
 																				if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																				{
-																					message.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+																					message.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																				}
 																				else
 																				{
@@ -1738,7 +1732,7 @@ namespace ElnoTra
 																		catch
 																		{ }
 																	}
-																	string replacce = message.Subject
+																	string replacce = (message.Subject ?? "")
 																		.Replace("-", "_")
 																		.Replace("\\", "_")
 																		.Replace("/", "_")
@@ -1749,7 +1743,7 @@ namespace ElnoTra
 																	// DefaultHtml renders the message as an HTML
 																	// document, headers and body together.
 																	message.Save(desfolderpath + "\\" + replacce + ".html", Aspose.Email.SaveOptions.DefaultHtml);
-																	CurrentLogEntry.saved_message_count = count1;
+																	CurrentLogEntry.saved_message_count = count1 + 1;
 																	#region
 
 																	if (this.ProgressBar.InvokeRequired)
@@ -1913,7 +1907,7 @@ namespace ElnoTra
 																		{
 																			if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Rtf);
+																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																			}
 																			else
 																			{
@@ -1942,7 +1936,7 @@ namespace ElnoTra
 																	catch
 																	{ }
 																}
-																string replacce = message1.Subject
+																string replacce = (message1.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
@@ -2055,12 +2049,29 @@ namespace ElnoTra
 
 					System.Windows.Forms.MessageBox.Show("Data export completed!", ProductDetails.pd_title);
 				}
-				// Called after the completion message has been closed. If any earlier step throws
-				// outside the inner catches, the outer catch skips both the completion UI and
-				// ReleaseStore, which leaves Start disabled.
+				// Called after the completion message has been closed.
 				ReleaseStore();
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				// A step that throws outside the inner catches, such as creating the store or a
+				// destination folder, ends the run: the error is shown, Start is enabled again and
+				// the store is released.
+				if (StartButton.InvokeRequired)
+				{
+					StartButton.Invoke(new MethodInvoker(delegate
+					{
+						StartButton.Enabled = true;
+						MessageBox.Show(ex.Message, ProductDetails.pd_title);
+					}));
+				}
+				else
+				{
+					StartButton.Enabled = true;
+					MessageBox.Show(ex.Message, ProductDetails.pd_title);
+				}
+				ReleaseStore();
+			}
 		}
 	}
 }

@@ -308,15 +308,15 @@ namespace ElnoTra
             string[] FolderPathArr = folderPath.Split('\\');
 
             // Upper-case and mixed spellings of each type are mapped to one form, so "IPF.NOTE"
-            // becomes "IPF.Notes" and "IPF.Junk" becomes "IPF.JunkEmail". Values that are not
-            // listed pass through unchanged, and an empty value is left for the name-based choice
-            // below.
+            // and "IPF.Notes" become the mail class "IPF.Note", and "IPF.Junk" becomes
+            // "IPF.JunkEmail". Values that are not listed pass through unchanged, and an empty
+            // value is left for the name-based choice below.
             if (FolderType == "IPF.Junk" || FolderType == "IPF.JunkEmail")
             {
                 FolderType = "IPF.JunkEmail";
             }else if (FolderType == "IPF.NOTE" || FolderType == "IPF.Notes")
             {
-                FolderType = "IPF.Notes";
+                FolderType = "IPF.Note";
             }else if (FolderType == "IPF.APPOINTMENT" || FolderType == "IPF.Appointment")
             {
                 FolderType = "IPF.Appointment";
@@ -370,9 +370,9 @@ namespace ElnoTra
                                 }
                                 else if (path == "Drafts")
                                 {
-                                    FolderType = "IPF.Notes";
+                                    FolderType = "IPF.Note";
                                 }
-                                else if (path == "IPF.CONTACT")
+                                else if (path == "Contacts")
                                 {
                                     FolderType = "IPF.Contact";
                                 }
@@ -718,7 +718,7 @@ namespace ElnoTra
             // With detection on, a byte order mark at the start of the file picks the encoding;
             // without one the file is read as UTF-8.
             oStreamReader = new StreamReader(filepath, System.Text.Encoding.UTF8, true);
-            do
+            while (!oStreamReader.EndOfStream)
             {
                 // A null character is dropped rather than copied, so "a\0b" comes back as "ab";
                 // every other character is kept in file order.
@@ -729,7 +729,7 @@ namespace ElnoTra
                 }
                 // The counter rises once per character read, dropped nulls included.
                 indexstr++;
-            } while (!oStreamReader.EndOfStream);
+            }
             oStreamReader.Close();
             oStreamReader.Dispose();
             return bytestring;

@@ -24,10 +24,10 @@ namespace ElnoTra
             result = result.Replace("\t", string.Empty);
 
             //remove head tag, which containts useless text, evn javascript and css
-            result = Regex.Replace(result, @"(<head[^>]*>)(.*)(</head>)", " ");
+            result = Regex.Replace(result, @"(<head[^>]*>)(.*)(</head>)", " ", RegexOptions.IgnoreCase);
 
             //remove javascipt code in html
-            result = Regex.Replace(result, @"(<script(.*)>)(.*)(</script>)", " ",
+            result = Regex.Replace(result, @"(<script(.*?)>)(.*?)(</script>)", " ",
            RegexOptions.IgnoreCase);
 
             //remove html tag
@@ -39,25 +39,25 @@ namespace ElnoTra
               RegexOptions.IgnoreCase);
 
             //remove multi space
-            result = Regex.Replace(result, "[ ]{2,}", string.Empty,
+            result = Regex.Replace(result, "[ ]{2,}", " ",
               RegexOptions.IgnoreCase);
 
             //remove html special characters
             result = Regex.Replace(result, "&eacute;", "é", RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&egrave;", string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&egrave;", "è", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, "&ecirc;", "ê", RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&iuml;", string.Empty, RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&nbsp;", string.Empty, RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&iuml;", "ï", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&nbsp;", " ", RegexOptions.IgnoreCase);
 
-            result = Regex.Replace(result, "&agrave;", "\t", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&agrave;", "à", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, "&igrave;", "ì", RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&iacute;", "ì", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&iacute;", "í", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, "&aacute;", "á", RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&ugrave;", "á", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&ugrave;", "ù", RegexOptions.IgnoreCase);
 
-            result = Regex.Replace(result, "&ocirc;", "<br />", RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&ograve;", string.Empty, RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&oacute;", " ", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&ocirc;", "ô", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&ograve;", "ò", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&oacute;", "ó", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, "&uml;", "ö", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, "&amp;", "&", RegexOptions.IgnoreCase);
 
@@ -69,14 +69,14 @@ namespace ElnoTra
 
             result = Regex.Replace(result, "&#8216;", "‘", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, "&#8217;", "’", RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&#8220;", string.Empty, RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&#8221;", "<br />", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&#8220;", "“", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&#8221;", "”", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, "&#8230;", "…", RegexOptions.IgnoreCase);
 
             result = Regex.Replace(result, "&#061;", "=", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, "&#034;", "\"", RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&#064;", "<br />", RegexOptions.IgnoreCase);
-            result = Regex.Replace(result, "&#036;", "\"", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&#064;", "@", RegexOptions.IgnoreCase);
+            result = Regex.Replace(result, "&#036;", "$", RegexOptions.IgnoreCase);
 
             string breaks = "<br /><br />";
             string tabs = "<t><t>";

@@ -188,17 +188,21 @@ namespace ElnoTra {
                         StringBuilder email = new StringBuilder();
                         int i = 0;
                         clsMessageHeader hdr = null;
-                        // Any exception while writing, parsing or reading headers leaves this
-                        // loop, so the rest of the file is not scanned. Messages parsed before
-                        // that point are still handed to dir just below.
+                        // An exception while reading the file leaves this loop, so the rest of
+                        // the file is not scanned. Messages parsed before that point are still
+                        // handed to dir just below.
                         try {
                             // Each line that starts with the separator closes the message
                             // collected so far; the separator line itself goes into neither
                             // message, since only the else branch appends. The start flag keeps
                             // the very first line from flushing an empty buffer, so that line is
-                            // appended as ordinary content instead.
-                            foreach (string line in ReadLines(file)) {
+                            // appended as ordinary content instead. A closing separator flushes
+                            // the last message.
+                            foreach (string line in ReadLines(file).Concat(new[] { StringLookup.Strings.ktA4wwUXLP(494) })) {
                                 if (line.StartsWith(StringLookup.Strings.ktA4wwUXLP(494)) && !start) {
+                                    // A message that fails to write or parse is skipped; the
+                                    // buffer is still cleared and the next message read.
+                                    try {
                                     string eml = email.ToString();
                                     // The temp file name comes from the zero-based message index
                                     // i, so every message gets its own file and the files sort in
@@ -314,10 +318,9 @@ namespace ElnoTra {
                                     hdr.szFrom = from;
                                     hdr.szSubject = subject;
                                     messageHeaders.Add(hdr);
-                                    // This is the zero-based index of the message just added, set
-                                    // before i is incremented. In the folder branch the count is
-                                    // set after the increment instead.
-                                    CurrentLogEntry.loaded_message_count = i;
+                                    // The number of messages loaded so far, as in the folder
+                                    // branch.
+                                    CurrentLogEntry.loaded_message_count = i + 1;
                                     if (statusLabel.InvokeRequired) {
                                         statusLabel.Invoke((MethodInvoker) delegate {
                                             MessageList.RefreshObject(CurrentLogEntry);
@@ -327,6 +330,7 @@ namespace ElnoTra {
                                         MessageList.RefreshObject(CurrentLogEntry);
                                         statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(434) + subject + StringLookup.Strings.ktA4wwUXLP(364);
                                     }
+                                    } catch (Exception) { }
                                     // Clearing the buffer here is what keeps one message from
                                     // carrying lines of the previous one into the next temp file.
                                     email.Remove(0, email.Length);

@@ -211,9 +211,8 @@ namespace ElnoTra
                     {
 
                         line = streamReader.ReadLine();
-                        // The end-of-stream test also flushes here. The check runs after reading
-                        // the last line but before that line is appended, so the final line is not
-                        // part of the flushed text.
+                        // The end-of-stream test also flushes here, after the file's last line is
+                        // appended unless it is a separator.
                         if (line.StartsWith("From - ") || streamReader.EndOfStream)
                         {
 
@@ -221,6 +220,8 @@ namespace ElnoTra
                             // the very start of the file is not flushed as an empty message.
                             if (!flag)
                             {
+                                if (!line.StartsWith("From - "))
+                                    singleMessage.AppendLine(line);
                                 var allText = singleMessage.ToString();
                                 // Ccount only numbers the temp files, for example 00000.eml,
                                 // 00001.eml.
@@ -260,6 +261,7 @@ namespace ElnoTra
                         flag = false;
 
                     }
+                    streamReader.Close();
 
                     pFolder.MBOXMessageList = files;
                 }
@@ -424,7 +426,7 @@ namespace ElnoTra
                                                 foreach (FileInfo fi in di.GetFiles())
                                                 {
                                                     string sExt = fi.Extension;
-                                                    if (sExt == ".eml")
+                                                    if (sExt.ToLower() == ".eml")
                                                     {
                                                         // Unless SoftwareAs is "1", the loop stops when
                                                         // iCount passes 30. Since iCount starts at 0,
@@ -656,7 +658,7 @@ namespace ElnoTra
                                                         singleMessage.Remove(0, singleMessage.Length);
                                                         i++;
                                                     }
-                                                    else
+                                                    else if (!line.StartsWith("From - "))
                                                     {
                                                         // The separator line itself is never appended. Each
                                                         // flushed message starts at the line after its "From
@@ -741,7 +743,8 @@ namespace ElnoTra
         /// <summary>
         /// Walks the path one segment at a time from the message folder root. It reuses a child
         /// folder with the same display name or creates it, and returns the deepest folder. Empty
-        /// segments from leading or doubled separators are skipped. Any failure returns null.
+        /// segments from leading or doubled separators are skipped. A failure to bind the root
+        /// reaches the caller.
         /// </summary>
         private Microsoft.Exchange.WebServices.Data.Folder CreateFolderEXCH(string folderPath, string folderClass)
         {
@@ -820,7 +823,7 @@ namespace ElnoTra
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
         }
 
@@ -828,8 +831,7 @@ namespace ElnoTra
 
 
         /// <summary>
-        /// Falls back to the Inbox only if CreateFolderEXCH throws. A null return from it is passed
-        /// through unchanged.
+        /// Falls back to the Inbox if CreateFolderEXCH throws.
         /// </summary>
         private Microsoft.Exchange.WebServices.Data.Folder GetSelectedFolderDatastoreEXCH(string folderPath, string folderClass)
         {
@@ -847,8 +849,8 @@ namespace ElnoTra
         }
 
         /// <summary>
-        /// Uploads one file into the folder held in fStore. It does nothing when fStore is null,
-        /// and all errors are swallowed.
+        /// Uploads one file into the folder held in fStore. It does nothing when fStore is null;
+        /// an upload error reaches the caller, so the message is not counted as saved.
         /// </summary>
         private void CreateEMLEXCH(string strSourceFile)
         {
@@ -866,12 +868,13 @@ namespace ElnoTra
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
             }
             catch
             {
-
+                throw;
             }
         }
 
@@ -880,7 +883,7 @@ namespace ElnoTra
 
         /// <summary>
         /// Creates one message on the server from a MIME file and saves it into the given folder.
-        /// Read or save errors are swallowed.
+        /// Read or save errors reach the caller.
         /// </summary>
         private void CreateItemInExchange(Microsoft.Exchange.WebServices.Data.FolderId fCurrentIdEXCH, string strSourceFile)
         {
@@ -903,19 +906,19 @@ namespace ElnoTra
                 {
 
 
-                    // A message that fails to save is dropped without notice. The caller still
-                    // counts it as exported.
+                    // A message that fails to save is not counted by the caller.
                     message.Save(fCurrentIdEXCH);
                 }
                 catch (Exception)
                 {
-
+                    throw;
 
                 }
                 message = null;
             }
             catch (Exception)
             {
+                throw;
             }
 
         }
@@ -1337,7 +1340,7 @@ namespace ElnoTra
                      @"(<( )*(/)( )*script( )*>)", "</script>",
                      System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result = System.Text.RegularExpressions.Regex.Replace(result,
-                     @"(<script>).*(</script>)", string.Empty,
+                     @"(<script>).*?(</script>)", string.Empty,
                      System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
             // remove all styles (prepare first by clearing attributes)
@@ -1348,7 +1351,7 @@ namespace ElnoTra
                      @"(<( )*(/)( )*style( )*>)", "</style>",
                      System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result = System.Text.RegularExpressions.Regex.Replace(result,
-                     @"(<style>).*(</style>)", string.Empty,
+                     @"(<style>).*?(</style>)", string.Empty,
                      System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
             // insert tabs in spaces of <td> tags

@@ -91,13 +91,13 @@ namespace ElnoTra
         public bool Delete()
         {
             // delete the node that follows the node pointed to by pointer Head
-            if (Head == null)
+            if (Head == null || Head.Next == null)
             {
                 return false;
             }
             clsFolderList Temp = Head.Next;
-            // Removes the second node, never Head itself; with a single node Temp is null and
-            // Temp.Next throws NullReferenceException.
+            // Removes the second node, never Head itself; with a single node there is none, and
+            // false is returned above.
             Head.Next = Temp.Next;   //link the list around the Temp item
             // FolderCount is lowered even though Head stays, so Count tracks removed followers
             // only.

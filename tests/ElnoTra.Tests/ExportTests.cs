@@ -114,6 +114,37 @@ namespace ElnoTra.Tests
         }
 
         [Fact]
+        public void AStoreThatCannotBeCreatedIsReportedAndStartWorksAgain()
+        {
+            string missing = Gui.CopySample() + "-missing";
+            using (ElnoTra window = Gui.OpenMailbox(Gui.CopySample()))
+            using (Dialogs dialogs = new Dialogs())
+            using (Timer deadline = new Timer { Interval = 20000 })
+            {
+                ExportMboxData export = null;
+                deadline.Tick += (sender, e) => export.Close();
+                dialogs.AfterMessage = text =>
+                {
+                    if (text != "58")
+                    {
+                        export.BeginInvoke((MethodInvoker)(() => export.Close()));
+                    }
+                };
+                dialogs.Handler = form =>
+                {
+                    export = (ExportMboxData)form;
+                    Gui.SetField(export, "mboxFileName", missing);
+                    Gui.Field<Button>(export, "StartButton").PerformClick();
+                    deadline.Start();
+                };
+                Gui.Field<ToolStripMenuItem>(window, "exportMenuItem").PerformClick();
+                Assert.Equal(2, dialogs.Texts.Count);
+                Assert.Contains(missing, dialogs.Texts[1]);
+                Assert.True(Gui.Field<Button>(export, "StartButton").Enabled);
+            }
+        }
+
+        [Fact]
         public void CancelAsksBeforeClosing()
         {
             using (ElnoTra window = Gui.OpenMailbox(Gui.CopySample()))

@@ -76,5 +76,20 @@ namespace ElnoTra.Tests
             Assert.Equal("Inbox.mbox", message.Attachments.Single().ContentDisposition_FileName);
             Assert.Equal(File.ReadAllBytes(attachment), message.Attachments.Single().Data);
         }
+
+        [Fact]
+        public void HtmlToTextKeepsWordsApart()
+        {
+            Assert.Equal("one two three", ExportMboxData.ConvertHtmlToText("<p>one\n    two&nbsp;three</p>"));
+        }
+
+        [Fact]
+        public void DeletingFromAOneFolderListGivesFalse()
+        {
+            ListOfFolder list = new ListOfFolder();
+            list.Add(new clsFolderList());
+            Assert.False(list.Delete());
+            Assert.Equal(1, list.Count);
+        }
     }
 }

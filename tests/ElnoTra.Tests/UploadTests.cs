@@ -69,6 +69,7 @@ namespace ElnoTra.Tests
                 Assert.Equal("IPF.Note", File.ReadAllText(Path.Combine(account, "Inbox.mbox", ".folderclass")));
                 string[] inbox = Directory.GetFiles(Path.Combine(account, "Inbox.mbox"), "*.eml").OrderBy(name => name).ToArray();
                 Assert.Equal(new[] { "Plain hello", "Report attached", "Newsletter" }, inbox.Select(item => Mime.Parse(item).MainEntity.Subject));
+                Assert.StartsWith("From: Alice Smith", File.ReadAllText(inbox[0]));
                 Assert.Equal("report.csv", Mime.Parse(inbox[1]).Attachments.Single().ContentDisposition_FileName);
                 Assert.Equal(new[] { "3591:Integer=1" }, File.ReadAllLines(Path.ChangeExtension(inbox[0], ".props")));
                 Assert.Equal(31, Directory.GetFiles(Path.Combine(account, "Big.mbox"), "*.eml").Length);
@@ -80,6 +81,22 @@ namespace ElnoTra.Tests
                 Assert.Contains("Exporting Operation has been Completed!", dialogs.Texts);
                 Assert.Equal(new[] { "Big.mbox", "Inbox.mbox", "Saved" }, Directory.GetDirectories(account).Select(Path.GetFileName).OrderBy(name => name));
                 Assert.Equal(6, Directory.GetFiles(Path.Combine(account, "Inbox.mbox"), "*.eml").Length);
+            }
+        }
+
+        [Fact]
+        public void AMessageTheServerRefusesIsNotCountedAsSaved()
+        {
+            string folder = Gui.CopySample();
+            string account = NewAccount();
+            // The place of the folder's first item is taken, so the server refuses every save.
+            Directory.CreateDirectory(Path.Combine(account, "Inbox.mbox", "000001.eml"));
+            using (ElnoTra window = Gui.OpenMailbox(folder))
+            using (Dialogs dialogs = new Dialogs())
+            {
+                List<string> rows = Upload(window, dialogs, "alice@example.com", "secret");
+                Assert.Contains(folder + "\\Inbox.mbox=0", rows);
+                Assert.Contains(folder + "\\Archive\\Old.mbox=1", rows);
             }
         }
 

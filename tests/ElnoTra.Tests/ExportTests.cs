@@ -11,33 +11,44 @@ namespace ElnoTra.Tests
     public class ExportTests
     {
         /// <summary>
-        /// File → Export In Single Click with the destination that Browse would set, Start, and
-        /// the button again once it reads Completed.
+        /// File → Export In Single Click with the destination that Browse would set, and Start;
+        /// each message box's text then goes to afterMessage with the dialog. Returns the dialog
+        /// once it has closed.
+        /// </summary>
+        private static ExportMboxData StartExport(ElnoTra window, string destination, Dialogs dialogs, System.Action<ExportMboxData, string> afterMessage)
+        {
+            ExportMboxData export = null;
+            // An export that never completes closes after a minute, so that the test fails.
+            using (Timer deadline = new Timer { Interval = 60000 })
+            {
+                deadline.Tick += (sender, e) => export.Close();
+                dialogs.AfterMessage = text => afterMessage(export, text);
+                dialogs.Handler = form =>
+                {
+                    export = (ExportMboxData)form;
+                    Gui.SetField(export, "mboxFileName", destination);
+                    Gui.Field<Button>(export, "StartButton").PerformClick();
+                    deadline.Start();
+                };
+                Gui.Field<ToolStripMenuItem>(window, "exportMenuItem").PerformClick();
+            }
+            return export;
+        }
+
+        /// <summary>
+        /// StartExport, and the button again once it reads Completed.
         /// </summary>
         private static Dictionary<string, List<StoredMessage>> Export(ElnoTra window, string destination, Dialogs dialogs, out int logRows)
         {
-            ExportMboxData export = null;
             int rows = -1;
-            // An export that never completes closes after a minute, so that the test fails.
-            Timer deadline = new Timer { Interval = 60000 };
-            deadline.Tick += (sender, e) => export.Close();
-            dialogs.AfterMessage = text =>
+            StartExport(window, destination, dialogs, (export, text) =>
             {
                 if (text == "Data export completed!")
                 {
                     rows = Gui.Field<Welbelix.FastObjectListView>(export, "MessageList").GetItemCount();
                     export.BeginInvoke((MethodInvoker)(() => Gui.Field<Button>(export, "StartButton").PerformClick()));
                 }
-            };
-            dialogs.Handler = form =>
-            {
-                export = (ExportMboxData)form;
-                Gui.SetField(export, "mboxFileName", destination);
-                Gui.Field<Button>(export, "StartButton").PerformClick();
-                deadline.Start();
-            };
-            Gui.Field<ToolStripMenuItem>(window, "exportMenuItem").PerformClick();
-            deadline.Dispose();
+            });
             string store = Directory.GetFiles(destination, "*.pst").Single();
             Gui.WaitFor(() => { try { ZipFile.OpenRead(store).Dispose(); return true; } catch { return false; } });
             logRows = rows;
@@ -119,25 +130,14 @@ namespace ElnoTra.Tests
             string missing = Gui.CopySample() + "-missing";
             using (ElnoTra window = Gui.OpenMailbox(Gui.CopySample()))
             using (Dialogs dialogs = new Dialogs())
-            using (Timer deadline = new Timer { Interval = 20000 })
             {
-                ExportMboxData export = null;
-                deadline.Tick += (sender, e) => export.Close();
-                dialogs.AfterMessage = text =>
+                ExportMboxData export = StartExport(window, missing, dialogs, (form, text) =>
                 {
                     if (text != "58")
                     {
-                        export.BeginInvoke((MethodInvoker)(() => export.Close()));
+                        form.BeginInvoke((MethodInvoker)(() => form.Close()));
                     }
-                };
-                dialogs.Handler = form =>
-                {
-                    export = (ExportMboxData)form;
-                    Gui.SetField(export, "mboxFileName", missing);
-                    Gui.Field<Button>(export, "StartButton").PerformClick();
-                    deadline.Start();
-                };
-                Gui.Field<ToolStripMenuItem>(window, "exportMenuItem").PerformClick();
+                });
                 Assert.Equal(2, dialogs.Texts.Count);
                 Assert.Contains(missing, dialogs.Texts[1]);
                 Assert.True(Gui.Field<Button>(export, "StartButton").Enabled);

@@ -1,6 +1,6 @@
 namespace ElnoTra
 {
-    using Welbelix;
+    using BrightIdeasSoftware;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -438,7 +438,7 @@ namespace ElnoTra
             key.SetValue("tik", dt_val, Microsoft.Win32.RegistryValueKind.String);
         }
         #endregion
-        void ResizeColumns(Welbelix.FastObjectListView lvx)
+        void ResizeColumns(BrightIdeasSoftware.FastObjectListView lvx)
         {
             lvx.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
             int widthColumn = lvx.Width / 15 == 0 ? 1 : lvx.Width / 15;

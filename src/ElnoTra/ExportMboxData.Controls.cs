@@ -27,10 +27,10 @@ namespace ElnoTra
             this.formatComboBox = new ComboBox();
             this.StatusTitleLabel = new Label();
             this.ListLabel = new Label();
-            this.MessageList = new Welbelix.FastObjectListView();
-            this.PrimaryColumn = new Welbelix.OLVColumn();
-            this.SecondaryColumn = new Welbelix.OLVColumn();
-            this.TertiaryColumn = new Welbelix.OLVColumn();
+            this.MessageList = new BrightIdeasSoftware.FastObjectListView();
+            this.PrimaryColumn = new BrightIdeasSoftware.OLVColumn();
+            this.SecondaryColumn = new BrightIdeasSoftware.OLVColumn();
+            this.TertiaryColumn = new BrightIdeasSoftware.OLVColumn();
             this.FooterLabel = new Label();
             this.SourceGroup.SuspendLayout();
             ((ISupportInitialize)(this.MessageList)).BeginInit();
@@ -192,7 +192,7 @@ namespace ElnoTra
             this.MessageList.IncludeColumnHeadersInCopy = true;
             this.MessageList.Location = new Point(9, 170);
             this.MessageList.Name = StringLookup.Strings.ktA4wwUXLP(3342);
-            this.MessageList.SelectColumnsOnRightClickBehaviour = Welbelix.ObjectListView.ColumnSelectBehaviour.Submenu;
+            this.MessageList.SelectColumnsOnRightClickBehaviour = BrightIdeasSoftware.ObjectListView.ColumnSelectBehaviour.Submenu;
             this.MessageList.ShowGroups = false;
             this.MessageList.ShowImagesOnSubItems = true;
             this.MessageList.Size = new Size(606, 279);

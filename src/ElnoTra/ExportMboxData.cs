@@ -10,7 +10,7 @@ using System.Net.Security;
 
 using Aspose.Email.Mapi;
 using Aspose.Email;
-using Welbelix;
+using BrightIdeasSoftware;
 using System.Management;
 using Aspose.Email.Storage.Pst;
 using System.Windows.Forms.ComponentModel;

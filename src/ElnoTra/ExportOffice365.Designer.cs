@@ -35,10 +35,10 @@ namespace ElnoTra
             this.fbdSelectFolder = new System.Windows.Forms.FolderBrowserDialog();
             this.label5 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
-            this.fastObjectListView1 = new Welbelix.FastObjectListView();
-            this.olvColumn1 = ((Welbelix.OLVColumn)(new Welbelix.OLVColumn()));
-            this.olvColumn2 = ((Welbelix.OLVColumn)(new Welbelix.OLVColumn()));
-            this.olvColumn3 = ((Welbelix.OLVColumn)(new Welbelix.OLVColumn()));
+            this.fastObjectListView1 = new BrightIdeasSoftware.FastObjectListView();
+            this.olvColumn1 = new BrightIdeasSoftware.OLVColumn();
+            this.olvColumn2 = new BrightIdeasSoftware.OLVColumn();
+            this.olvColumn3 = new BrightIdeasSoftware.OLVColumn();
             this.label4 = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
@@ -135,7 +135,7 @@ namespace ElnoTra
             this.fastObjectListView1.IncludeColumnHeadersInCopy = true;
             this.fastObjectListView1.Location = new System.Drawing.Point(10, 281);
             this.fastObjectListView1.Name = "fastObjectListView1";
-            this.fastObjectListView1.SelectColumnsOnRightClickBehaviour = Welbelix.ObjectListView.ColumnSelectBehaviour.Submenu;
+            this.fastObjectListView1.SelectColumnsOnRightClickBehaviour = BrightIdeasSoftware.ObjectListView.ColumnSelectBehaviour.Submenu;
             this.fastObjectListView1.ShowGroups = false;
             this.fastObjectListView1.ShowImagesOnSubItems = true;
             this.fastObjectListView1.Size = new System.Drawing.Size(533, 205);
@@ -384,10 +384,10 @@ namespace ElnoTra
         private System.Windows.Forms.FolderBrowserDialog fbdSelectFolder;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Label label2;
-        private Welbelix.FastObjectListView fastObjectListView1;
-        private Welbelix.OLVColumn olvColumn1;
-        private Welbelix.OLVColumn olvColumn2;
-        private Welbelix.OLVColumn olvColumn3;
+        private BrightIdeasSoftware.FastObjectListView fastObjectListView1;
+        private BrightIdeasSoftware.OLVColumn olvColumn1;
+        private BrightIdeasSoftware.OLVColumn olvColumn2;
+        private BrightIdeasSoftware.OLVColumn olvColumn3;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.GroupBox groupBox1;

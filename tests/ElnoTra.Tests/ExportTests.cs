@@ -45,7 +45,7 @@ namespace ElnoTra.Tests
             {
                 if (text == "Data export completed!")
                 {
-                    rows = Gui.Field<Welbelix.FastObjectListView>(export, "MessageList").GetItemCount();
+                    rows = Gui.Field<BrightIdeasSoftware.FastObjectListView>(export, "MessageList").GetItemCount();
                     export.BeginInvoke((MethodInvoker)(() => Gui.Field<Button>(export, "StartButton").PerformClick()));
                 }
             });

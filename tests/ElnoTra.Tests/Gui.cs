@@ -112,10 +112,10 @@ namespace ElnoTra.Tests
         /// <summary>
         /// Selects the tree node with that path below the root and waits for its messages.
         /// </summary>
-        public static Welbelix.FastObjectListView SelectNode(ElnoTra window, string relativePath, int messages)
+        public static BrightIdeasSoftware.FastObjectListView SelectNode(ElnoTra window, string relativePath, int messages)
         {
             TreeView tree = Field<TreeView>(window, "mailBoxTreeView");
-            Welbelix.FastObjectListView list = Field<Welbelix.FastObjectListView>(window, "messageListView");
+            BrightIdeasSoftware.FastObjectListView list = Field<BrightIdeasSoftware.FastObjectListView>(window, "messageListView");
             tree.SelectedNode = FindNode(tree.Nodes[0], relativePath);
             WaitFor(() => tree.Enabled && list.GetItemCount() == messages);
             return list;

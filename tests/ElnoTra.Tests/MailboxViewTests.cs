@@ -40,7 +40,7 @@ namespace ElnoTra.Tests
         {
             using (ElnoTra window = Gui.OpenMailbox(Gui.CopySample()))
             {
-                Welbelix.FastObjectListView list = Gui.SelectNode(window, "Inbox.mbox", 3);
+                BrightIdeasSoftware.FastObjectListView list = Gui.SelectNode(window, "Inbox.mbox", 3);
                 Assert.Equal(new[] { "0", "Plain hello", "\"Alice Smith\" <alice@example.com>;" }, Cells(list, 0));
                 Assert.Equal(new[] { "2", "Newsletter", "\"Carol\" <carol@example.com>;" }, Cells(list, 2));
                 Assert.Equal(new[] { "6", "1", "6" }, Enumerable.Range(0, 3).Select(row => list.Items[row].ImageKey));
@@ -55,7 +55,7 @@ namespace ElnoTra.Tests
         {
             using (ElnoTra window = Gui.OpenMailbox(Gui.CopySample()))
             {
-                Welbelix.FastObjectListView list = Gui.SelectNode(window, "Inbox.mbox", 3);
+                BrightIdeasSoftware.FastObjectListView list = Gui.SelectNode(window, "Inbox.mbox", 3);
                 string temp = window.EDBTempPath;
                 list.Items[1].Selected = true;
                 Gui.WaitFor(() => Gui.Field<TextBox>(window, "subjectTextBox").Text == "Report attached");

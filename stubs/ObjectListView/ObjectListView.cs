@@ -10,7 +10,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
-namespace Welbelix
+namespace BrightIdeasSoftware
 {
     /// <summary>
     /// Gives a row's image: an image list index, an image key, or -1 for none.

@@ -41,7 +41,7 @@ namespace ElnoTra
             this.SourcePathBox.Enabled = false;
             this.SourcePathBox.Location = new Point(11, 16);
             this.SourcePathBox.Multiline = true;
-            this.SourcePathBox.Name = StringLookup.Strings.ktA4wwUXLP(2830);
+            this.SourcePathBox.Name = StringLookup.Strings.Get(2830);
             this.SourcePathBox.Size = new Size(501, 29);
             this.SourcePathBox.TabIndex = 5;
             // 
@@ -51,7 +51,7 @@ namespace ElnoTra
             this.SourceGroup.Controls.Add(this.BrowseButton);
             this.SourceGroup.Controls.Add(this.SourcePathBox);
             this.SourceGroup.Location = new Point(9, 33);
-            this.SourceGroup.Name = StringLookup.Strings.ktA4wwUXLP(2850);
+            this.SourceGroup.Name = StringLookup.Strings.Get(2850);
             this.SourceGroup.Size = new Size(605, 56);
             this.SourceGroup.TabIndex = 12;
             this.SourceGroup.TabStop = false;
@@ -59,10 +59,10 @@ namespace ElnoTra
             // BrowseButton
             // 
             this.BrowseButton.Location = new Point(520, 15);
-            this.BrowseButton.Name = StringLookup.Strings.ktA4wwUXLP(2872);
+            this.BrowseButton.Name = StringLookup.Strings.Get(2872);
             this.BrowseButton.Size = new Size(75, 29);
             this.BrowseButton.TabIndex = 6;
-            this.BrowseButton.Text = StringLookup.Strings.ktA4wwUXLP(2890);
+            this.BrowseButton.Text = StringLookup.Strings.Get(2890);
             this.BrowseButton.UseVisualStyleBackColor = true;
             this.BrowseButton.Click += new EventHandler(this.BrowseFolder);
             // 
@@ -70,24 +70,24 @@ namespace ElnoTra
             // 
             this.HelpLink.AutoSize = true;
             this.HelpLink.BackColor = Color.Transparent;
-            this.HelpLink.Font = new Font(StringLookup.Strings.ktA4wwUXLP(2906), 12.25F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
+            this.HelpLink.Font = new Font(StringLookup.Strings.Get(2906), 12.25F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
             this.HelpLink.LinkBehavior = LinkBehavior.NeverUnderline;
             this.HelpLink.Location = new Point(6, 11);
-            this.HelpLink.Name = StringLookup.Strings.ktA4wwUXLP(2950);
+            this.HelpLink.Name = StringLookup.Strings.Get(2950);
             this.HelpLink.Size = new Size(111, 16);
             this.HelpLink.TabIndex = 13;
             this.HelpLink.TabStop = true;
-            this.HelpLink.Text = StringLookup.Strings.ktA4wwUXLP(2974);
+            this.HelpLink.Text = StringLookup.Strings.Get(2974);
             // 
             // StartButton
             // 
             this.StartButton.FlatStyle = FlatStyle.Flat;
-            this.StartButton.Image = ((Image)(resources.GetObject(StringLookup.Strings.ktA4wwUXLP(3014))));
+            this.StartButton.Image = ((Image)(resources.GetObject(StringLookup.Strings.Get(3014))));
             this.StartButton.Location = new Point(211, 507);
-            this.StartButton.Name = StringLookup.Strings.ktA4wwUXLP(3044);
+            this.StartButton.Name = StringLookup.Strings.Get(3044);
             this.StartButton.Size = new Size(129, 35);
             this.StartButton.TabIndex = 14;
-            this.StartButton.Text = StringLookup.Strings.ktA4wwUXLP(20);
+            this.StartButton.Text = StringLookup.Strings.Get(20);
             this.StartButton.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.StartButton.UseVisualStyleBackColor = true;
             this.StartButton.Click += new EventHandler(this.OnStartClick);
@@ -96,10 +96,10 @@ namespace ElnoTra
             // 
             this.CancelButton.FlatStyle = FlatStyle.Flat;
             this.CancelButton.Location = new Point(346, 507);
-            this.CancelButton.Name = StringLookup.Strings.ktA4wwUXLP(3062);
+            this.CancelButton.Name = StringLookup.Strings.Get(3062);
             this.CancelButton.Size = new Size(85, 36);
             this.CancelButton.TabIndex = 15;
-            this.CancelButton.Text = StringLookup.Strings.ktA4wwUXLP(3080);
+            this.CancelButton.Text = StringLookup.Strings.Get(3080);
             this.CancelButton.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.CancelButton.UseVisualStyleBackColor = true;
             this.CancelButton.Click += new EventHandler(this.ConfirmExit);
@@ -107,16 +107,16 @@ namespace ElnoTra
             // ProgressBar
             // 
             this.ProgressBar.Location = new Point(8, 480);
-            this.ProgressBar.Name = StringLookup.Strings.ktA4wwUXLP(3096);
+            this.ProgressBar.Name = StringLookup.Strings.Get(3096);
             this.ProgressBar.Size = new Size(605, 18);
             this.ProgressBar.TabIndex = 17;
             // 
             // statusLabel
             // 
             this.statusLabel.BackColor = Color.Transparent;
-            this.statusLabel.Font = new Font(StringLookup.Strings.ktA4wwUXLP(3124), 12.75F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
+            this.statusLabel.Font = new Font(StringLookup.Strings.Get(3124), 12.75F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
             this.statusLabel.Location = new Point(166, 459);
-            this.statusLabel.Name = StringLookup.Strings.ktA4wwUXLP(3136);
+            this.statusLabel.Name = StringLookup.Strings.Get(3136);
             this.statusLabel.Size = new Size(448, 13);
             this.statusLabel.TabIndex = 18;
             // 
@@ -124,24 +124,24 @@ namespace ElnoTra
             // 
             this.FormatLabel.AutoSize = true;
             this.FormatLabel.BackColor = Color.Transparent;
-            this.FormatLabel.Font = new Font(StringLookup.Strings.ktA4wwUXLP(2906), 12.25F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
+            this.FormatLabel.Font = new Font(StringLookup.Strings.Get(2906), 12.25F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
             this.FormatLabel.Location = new Point(6, 99);
-            this.FormatLabel.Name = StringLookup.Strings.ktA4wwUXLP(3152);
+            this.FormatLabel.Name = StringLookup.Strings.Get(3152);
             this.FormatLabel.Size = new Size(100, 16);
             this.FormatLabel.TabIndex = 20;
-            this.FormatLabel.Text = StringLookup.Strings.ktA4wwUXLP(3168);
+            this.FormatLabel.Text = StringLookup.Strings.Get(3168);
             // 
             // formatComboBox
             // 
             this.formatComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             this.formatComboBox.FormattingEnabled = true;
             this.formatComboBox.Items.AddRange(new object[] {
-            StringLookup.Strings.ktA4wwUXLP(166),
-            StringLookup.Strings.ktA4wwUXLP(192),
-            StringLookup.Strings.ktA4wwUXLP(218),
-            StringLookup.Strings.ktA4wwUXLP(254)});
+            StringLookup.Strings.Get(166),
+            StringLookup.Strings.Get(192),
+            StringLookup.Strings.Get(218),
+            StringLookup.Strings.Get(254)});
             this.formatComboBox.Location = new Point(9, 123);
-            this.formatComboBox.Name = StringLookup.Strings.ktA4wwUXLP(3204);
+            this.formatComboBox.Name = StringLookup.Strings.Get(3204);
             this.formatComboBox.Size = new Size(605, 21);
             this.formatComboBox.TabIndex = 21;
             // 
@@ -149,23 +149,23 @@ namespace ElnoTra
             // 
             this.StatusTitleLabel.AutoSize = true;
             this.StatusTitleLabel.BackColor = Color.Transparent;
-            this.StatusTitleLabel.Font = new Font(StringLookup.Strings.ktA4wwUXLP(3226), 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.StatusTitleLabel.Font = new Font(StringLookup.Strings.Get(3226), 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.StatusTitleLabel.Location = new Point(5, 459);
-            this.StatusTitleLabel.Name = StringLookup.Strings.ktA4wwUXLP(3244);
+            this.StatusTitleLabel.Name = StringLookup.Strings.Get(3244);
             this.StatusTitleLabel.Size = new Size(160, 13);
             this.StatusTitleLabel.TabIndex = 22;
-            this.StatusTitleLabel.Text = StringLookup.Strings.ktA4wwUXLP(3260);
+            this.StatusTitleLabel.Text = StringLookup.Strings.Get(3260);
             // 
             // ListLabel
             // 
             this.ListLabel.AutoSize = true;
             this.ListLabel.BackColor = Color.Transparent;
-            this.ListLabel.Font = new Font(StringLookup.Strings.ktA4wwUXLP(3226), 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.ListLabel.Font = new Font(StringLookup.Strings.Get(3226), 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.ListLabel.Location = new Point(9, 150);
-            this.ListLabel.Name = StringLookup.Strings.ktA4wwUXLP(3314);
+            this.ListLabel.Name = StringLookup.Strings.Get(3314);
             this.ListLabel.Size = new Size(37, 14);
             this.ListLabel.TabIndex = 24;
-            this.ListLabel.Text = StringLookup.Strings.ktA4wwUXLP(3330);
+            this.ListLabel.Text = StringLookup.Strings.Get(3330);
             // 
             // MessageList
             // 
@@ -191,7 +191,7 @@ namespace ElnoTra
             this.MessageList.HighlightForegroundColor = Color.Empty;
             this.MessageList.IncludeColumnHeadersInCopy = true;
             this.MessageList.Location = new Point(9, 170);
-            this.MessageList.Name = StringLookup.Strings.ktA4wwUXLP(3342);
+            this.MessageList.Name = StringLookup.Strings.Get(3342);
             this.MessageList.SelectColumnsOnRightClickBehaviour = BrightIdeasSoftware.ObjectListView.ColumnSelectBehaviour.Submenu;
             this.MessageList.ShowGroups = false;
             this.MessageList.ShowImagesOnSubItems = true;
@@ -205,34 +205,34 @@ namespace ElnoTra
             // 
             // PrimaryColumn
             // 
-            this.PrimaryColumn.AspectName = StringLookup.Strings.ktA4wwUXLP(3384);
+            this.PrimaryColumn.AspectName = StringLookup.Strings.Get(3384);
             this.PrimaryColumn.FillsFreeSpace = true;
-            this.PrimaryColumn.Text = StringLookup.Strings.ktA4wwUXLP(3410);
+            this.PrimaryColumn.Text = StringLookup.Strings.Get(3410);
             this.PrimaryColumn.Width = 181;
             // 
             // SecondaryColumn
             // 
-            this.SecondaryColumn.AspectName = StringLookup.Strings.ktA4wwUXLP(3436);
-            this.SecondaryColumn.Text = StringLookup.Strings.ktA4wwUXLP(3480);
+            this.SecondaryColumn.AspectName = StringLookup.Strings.Get(3436);
+            this.SecondaryColumn.Text = StringLookup.Strings.Get(3480);
             this.SecondaryColumn.Width = 150;
             // 
             // TertiaryColumn
             // 
-            this.TertiaryColumn.AspectName = StringLookup.Strings.ktA4wwUXLP(3510);
-            this.TertiaryColumn.Text = StringLookup.Strings.ktA4wwUXLP(3552);
+            this.TertiaryColumn.AspectName = StringLookup.Strings.Get(3510);
+            this.TertiaryColumn.Text = StringLookup.Strings.Get(3552);
             this.TertiaryColumn.Width = 100;
             // 
             // FooterLabel
             // 
             this.FooterLabel.AutoSize = true;
             this.FooterLabel.BackColor = Color.Transparent;
-            this.FooterLabel.Font = new Font(StringLookup.Strings.ktA4wwUXLP(2906), 10.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.FooterLabel.Font = new Font(StringLookup.Strings.Get(2906), 10.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.FooterLabel.ForeColor = Color.Teal;
             this.FooterLabel.Location = new Point(12, 518);
-            this.FooterLabel.Name = StringLookup.Strings.ktA4wwUXLP(3588);
+            this.FooterLabel.Name = StringLookup.Strings.Get(3588);
             this.FooterLabel.Size = new Size(97, 17);
             this.FooterLabel.TabIndex = 30;
-            this.FooterLabel.Text = StringLookup.Strings.ktA4wwUXLP(3614);
+            this.FooterLabel.Text = StringLookup.Strings.Get(3614);
             // 
             // ExportMboxData
             // 
@@ -253,13 +253,13 @@ namespace ElnoTra
             this.Controls.Add(this.HelpLink);
             this.Controls.Add(this.SourceGroup);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.Icon = ((Icon)(resources.GetObject(StringLookup.Strings.ktA4wwUXLP(3644))));
+            this.Icon = ((Icon)(resources.GetObject(StringLookup.Strings.Get(3644))));
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = StringLookup.Strings.ktA4wwUXLP(3668);
+            this.Name = StringLookup.Strings.Get(3668);
             this.SizeGripStyle = SizeGripStyle.Show;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = StringLookup.Strings.ktA4wwUXLP(3700);
+            this.Text = StringLookup.Strings.Get(3700);
             this.Load += new EventHandler(this.OnFormLoad2);
             this.FormClosing += new FormClosingEventHandler(this.StopWorkerOnClose);
             this.SourceGroup.ResumeLayout(false);
@@ -433,7 +433,7 @@ namespace ElnoTra
                 // Switches back to block style so the per-message percentages set later show as
                 // filled blocks instead of the marquee animation.
                 Owner.ProgressBar.Style = ProgressBarStyle.Blocks;
-                Owner.statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(322) + FolderList2.TreeNode.FullPath + StringLookup.Strings.ktA4wwUXLP(364);
+                Owner.statusLabel.Text = StringLookup.Strings.Get(322) + FolderList2.TreeNode.FullPath + StringLookup.Strings.Get(364);
             }
         }
 
@@ -453,7 +453,7 @@ namespace ElnoTra
                 // Redraws the owner's current log entry before the status text changes, so the row
                 // and the status label describe the same file.
                 FolderContext.Owner.MessageList.RefreshObject(FolderContext.Owner.CurrentLogEntry);
-                FolderContext.Owner.statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(434) + File.FullName + StringLookup.Strings.ktA4wwUXLP(364);
+                FolderContext.Owner.statusLabel.Text = StringLookup.Strings.Get(434) + File.FullName + StringLookup.Strings.Get(364);
             }
         }
 
@@ -473,7 +473,7 @@ namespace ElnoTra
                 // Percent goes straight into ProgressBar.Value, so it must stay within the bar's
                 // Minimum and Maximum, by default 0 to 100; a value outside that range throws.
                 FolderStatusContext.Owner.ProgressBar.Value = ProgressContext.Percent;
-                FolderStatusContext.Owner.statusLabel.Text = string.Concat(new object[] { StringLookup.Strings.ktA4wwUXLP(388), ProgressContext.Percent, StringLookup.Strings.ktA4wwUXLP(422), StatusText, StringLookup.Strings.ktA4wwUXLP(364) });
+                FolderStatusContext.Owner.statusLabel.Text = string.Concat(new object[] { StringLookup.Strings.Get(388), ProgressContext.Percent, StringLookup.Strings.Get(422), StatusText, StringLookup.Strings.Get(364) });
             }
         }
 
@@ -494,7 +494,7 @@ namespace ElnoTra
 
             public void ShowCountStatus()
             {
-                CountFolderContext.Owner.statusLabel.Text = string.Concat(new object[] { StringLookup.Strings.ktA4wwUXLP(388), CountContext.Count, StringLookup.Strings.ktA4wwUXLP(422), CountStatusText, StringLookup.Strings.ktA4wwUXLP(364) });
+                CountFolderContext.Owner.statusLabel.Text = string.Concat(new object[] { StringLookup.Strings.Get(388), CountContext.Count, StringLookup.Strings.Get(422), CountStatusText, StringLookup.Strings.Get(364) });
             }
         }
 

@@ -28,9 +28,9 @@ namespace ElnoTra {
                         // The scan can run off the UI thread. Controls are only touched on their
                         // own thread, so updates are marshalled with Invoke whenever
                         // InvokeRequired is true.
-                        statusLabel.Invoke((MethodInvoker) delegate { statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(322) + dir.TreeNode.FullPath + StringLookup.Strings.ktA4wwUXLP(364); });
+                        statusLabel.Invoke((MethodInvoker) delegate { statusLabel.Text = StringLookup.Strings.Get(322) + dir.TreeNode.FullPath + StringLookup.Strings.Get(364); });
                     } else {
-                        statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(322) + dir.TreeNode.FullPath + StringLookup.Strings.ktA4wwUXLP(364);
+                        statusLabel.Text = StringLookup.Strings.Get(322) + dir.TreeNode.FullPath + StringLookup.Strings.Get(364);
                     }
                     var directoryInfo = new DirectoryInfo(dir.TreeNode.FullPath);
                     if (directoryInfo.GetFiles().Count() > 0) {
@@ -40,7 +40,7 @@ namespace ElnoTra {
                                 var counter = 0;
                                 foreach (var item in directoryInfo.GetFiles()) {
                                     var FileExt = item.Extension;
-                                    if (FileExt == StringLookup.Strings.ktA4wwUXLP(294)) {
+                                    if (FileExt == StringLookup.Strings.Get(294)) {
                                         try {
                                             Mime apimsg = new Mime();
                                             apimsg = Mime.Parse(item.FullName);
@@ -71,7 +71,7 @@ namespace ElnoTra {
                                                                         // address and keeps the rest of the list.
                                                                         MailboxAddress addr = (MailboxAddress) fromaddrlist[i];
                                                                         if (addr != null) {
-                                                                            from = from + addr.MailboxString + StringLookup.Strings.ktA4wwUXLP(1218);
+                                                                            from = from + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                         }
                                                                     } catch (Exception) { }
                                                                 }
@@ -86,7 +86,7 @@ namespace ElnoTra {
                                                                     try {
                                                                         MailboxAddress addr = (MailboxAddress) cclist[i];
                                                                         if (addr != null) {
-                                                                            cc = cc + addr.MailboxString + StringLookup.Strings.ktA4wwUXLP(1218);
+                                                                            cc = cc + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                         }
                                                                     } catch (Exception) { }
                                                                 }
@@ -101,7 +101,7 @@ namespace ElnoTra {
                                                                     try {
                                                                         MailboxAddress addr = (MailboxAddress) bcclist[i];
                                                                         if (addr != null) {
-                                                                            bcc = bcc + addr.MailboxString + StringLookup.Strings.ktA4wwUXLP(1218);
+                                                                            bcc = bcc + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                         }
                                                                     } catch (Exception) { }
                                                                 }
@@ -116,7 +116,7 @@ namespace ElnoTra {
                                                                     try {
                                                                         MailboxAddress addr = (MailboxAddress) addrlist[i];
                                                                         if (addr != null) {
-                                                                            to = to + addr.MailboxString + StringLookup.Strings.ktA4wwUXLP(1218);
+                                                                            to = to + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                         }
                                                                     } catch (Exception) { }
                                                                 }
@@ -132,10 +132,10 @@ namespace ElnoTra {
                                             // The default flag holds unless at least one
                                             // attachment has a file name. The archive branch also
                                             // accepts a content-type name.
-                                            hdr2.szATTSTAT = StringLookup.Strings.ktA4wwUXLP(2674);
+                                            hdr2.szATTSTAT = StringLookup.Strings.Get(2674);
                                             for (int n = 0; n < apimsg.Attachments.Length; n++) {
                                                 if (apimsg.Attachments[n].ContentDisposition_FileName != null) {
-                                                    hdr2.szATTSTAT = StringLookup.Strings.ktA4wwUXLP(2688);
+                                                    hdr2.szATTSTAT = StringLookup.Strings.Get(2688);
                                                 }
                                             }
                                             // The header number is taken before counter is
@@ -152,11 +152,11 @@ namespace ElnoTra {
                                             if (statusLabel.InvokeRequired) {
                                                 statusLabel.Invoke((MethodInvoker) delegate {
                                                     MessageList.RefreshObject(CurrentLogEntry);
-                                                    statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(434) + subject + StringLookup.Strings.ktA4wwUXLP(364);
+                                                    statusLabel.Text = StringLookup.Strings.Get(434) + subject + StringLookup.Strings.Get(364);
                                                 });
                                             } else {
                                                 MessageList.RefreshObject(CurrentLogEntry);
-                                                statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(434) + subject + StringLookup.Strings.ktA4wwUXLP(364);
+                                                statusLabel.Text = StringLookup.Strings.Get(434) + subject + StringLookup.Strings.Get(364);
                                             }
                                         } catch {
                                             //Do Nothing
@@ -173,14 +173,14 @@ namespace ElnoTra {
                         string file = dir.TreeNode.FullPath;
                         bool start = true;
                         if (statusLabel.InvokeRequired) {
-                            statusLabel.Invoke((MethodInvoker) delegate { statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(322) + dir.TreeNode.FullPath + StringLookup.Strings.ktA4wwUXLP(364); });
+                            statusLabel.Invoke((MethodInvoker) delegate { statusLabel.Text = StringLookup.Strings.Get(322) + dir.TreeNode.FullPath + StringLookup.Strings.Get(364); });
                         } else {
-                            statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(322) + dir.TreeNode.FullPath + StringLookup.Strings.ktA4wwUXLP(364);
+                            statusLabel.Text = StringLookup.Strings.Get(322) + dir.TreeNode.FullPath + StringLookup.Strings.Get(364);
                         }
                         // All split messages go into one shared temp folder. It is emptied first
                         // so files left by an earlier scan cannot mix with this one, then created
                         // again in case it did not exist.
-                        string sTempPath = System.IO.Path.GetTempPath() + StringLookup.Strings.ktA4wwUXLP(478);
+                        string sTempPath = System.IO.Path.GetTempPath() + StringLookup.Strings.Get(478);
                         if (Directory.Exists(sTempPath)) {
                             this.DeleteDirectoryContents(sTempPath);
                         }
@@ -198,8 +198,8 @@ namespace ElnoTra {
                             // the very first line from flushing an empty buffer, so that line is
                             // appended as ordinary content instead. A closing separator flushes
                             // the last message.
-                            foreach (string line in ReadLines(file).Concat(new[] { StringLookup.Strings.ktA4wwUXLP(494) })) {
-                                if (line.StartsWith(StringLookup.Strings.ktA4wwUXLP(494)) && !start) {
+                            foreach (string line in ReadLines(file).Concat(new[] { StringLookup.Strings.Get(494) })) {
+                                if (line.StartsWith(StringLookup.Strings.Get(494)) && !start) {
                                     // A message that fails to write or parse is skipped; the
                                     // buffer is still cleared and the next message read.
                                     try {
@@ -208,8 +208,8 @@ namespace ElnoTra {
                                     // i, so every message gets its own file and the files sort in
                                     // file order. With the format applied, message 7 is written as
                                     // its formatted index followed by the extension.
-                                    string counter2 = i.ToString(StringLookup.Strings.ktA4wwUXLP(508));
-                                    string emlPath = sTempPath + counter2 + StringLookup.Strings.ktA4wwUXLP(294);
+                                    string counter2 = i.ToString(StringLookup.Strings.Get(508));
+                                    string emlPath = sTempPath + counter2 + StringLookup.Strings.Get(294);
                                     File.WriteAllText(emlPath, eml);
                                     string from = "";
                                     string cc = "";
@@ -233,7 +233,7 @@ namespace ElnoTra {
                                                             try {
                                                                 MailboxAddress addr = (MailboxAddress) fromaddrlist[n];
                                                                 if (addr != null) {
-                                                                    from = from + addr.MailboxString + StringLookup.Strings.ktA4wwUXLP(1218);
+                                                                    from = from + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                 }
                                                             } catch (Exception) { }
                                                         }
@@ -248,7 +248,7 @@ namespace ElnoTra {
                                                             try {
                                                                 MailboxAddress addr = (MailboxAddress) cclist[n];
                                                                 if (addr != null) {
-                                                                    cc = cc + addr.MailboxString + StringLookup.Strings.ktA4wwUXLP(1218);
+                                                                    cc = cc + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                 }
                                                             } catch (Exception) { }
                                                         }
@@ -263,7 +263,7 @@ namespace ElnoTra {
                                                             try {
                                                                 MailboxAddress addr = (MailboxAddress) bcclist[n];
                                                                 if (addr != null) {
-                                                                    bcc = bcc + addr.MailboxString + StringLookup.Strings.ktA4wwUXLP(1218);
+                                                                    bcc = bcc + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                 }
                                                             } catch (Exception) { }
                                                         }
@@ -279,7 +279,7 @@ namespace ElnoTra {
                                                                 MailboxAddress addr = (MailboxAddress) addrlist[n];
                                                                 if (addr != null) {
                                                                     string to1 = addr.MailboxString;
-                                                                    to1 = to1.Replace(StringLookup.Strings.ktA4wwUXLP(2700), "");
+                                                                    to1 = to1.Replace(StringLookup.Strings.Get(2700), "");
                                                                     // With a single recipient the address is assigned
                                                                     // without the trailing separator. With several, each
                                                                     // address is appended with a separator after it, the
@@ -287,7 +287,7 @@ namespace ElnoTra {
                                                                     if (addrlist.Count == 1) {
                                                                         to = to1;
                                                                     } else {
-                                                                        to = to + to1 + StringLookup.Strings.ktA4wwUXLP(1218);
+                                                                        to = to + to1 + StringLookup.Strings.Get(1218);
                                                                     }
                                                                 }
                                                             } catch (Exception) { }
@@ -307,10 +307,10 @@ namespace ElnoTra {
                                         if (sentDate.ToString() == DateTime.MinValue.ToString())
                                             sentDate = ParseMessageDate(eml).ToString();
                                     }
-                                    hdr.szATTSTAT = StringLookup.Strings.ktA4wwUXLP(2674);
+                                    hdr.szATTSTAT = StringLookup.Strings.Get(2674);
                                     for (int j = 0; j < apimsg.Attachments.Length; j++) {
                                         if (apimsg.Attachments[j].ContentDisposition_FileName != null || apimsg.Attachments[j].ContentType_Name != null) {
-                                            hdr.szATTSTAT = StringLookup.Strings.ktA4wwUXLP(2688);
+                                            hdr.szATTSTAT = StringLookup.Strings.Get(2688);
                                         }
                                     }
                                     hdr.no = i;
@@ -324,11 +324,11 @@ namespace ElnoTra {
                                     if (statusLabel.InvokeRequired) {
                                         statusLabel.Invoke((MethodInvoker) delegate {
                                             MessageList.RefreshObject(CurrentLogEntry);
-                                            statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(434) + subject + StringLookup.Strings.ktA4wwUXLP(364);
+                                            statusLabel.Text = StringLookup.Strings.Get(434) + subject + StringLookup.Strings.Get(364);
                                         });
                                     } else {
                                         MessageList.RefreshObject(CurrentLogEntry);
-                                        statusLabel.Text = StringLookup.Strings.ktA4wwUXLP(434) + subject + StringLookup.Strings.ktA4wwUXLP(364);
+                                        statusLabel.Text = StringLookup.Strings.Get(434) + subject + StringLookup.Strings.Get(364);
                                     }
                                     } catch (Exception) { }
                                     // Clearing the buffer here is what keeps one message from
@@ -370,7 +370,7 @@ namespace ElnoTra {
         /// returns DateTime.Now, so the result is never MinValue.
         /// </summary>
         private DateTime ParseMessageDate(string data) {
-            string reMatch = StringLookup.Strings.ktA4wwUXLP(2708);
+            string reMatch = StringLookup.Strings.Get(2708);
             Match m = Regex.Match(data, reMatch, RegexOptions.IgnoreCase);
             if (m.Success) {
                 String trimData = m.Value.ToString();
@@ -385,8 +385,8 @@ namespace ElnoTra {
             }
         }
         private void OnFormLoad2(object sender, EventArgs e) {
-            formatComboBox.SelectedIndex = formatComboBox.FindStringExact(StringLookup.Strings.ktA4wwUXLP(166));
-            FooterLabel.Text = FooterLabel.Text + StringLookup.Strings.ktA4wwUXLP(536) + SoftwareAs + StringLookup.Strings.ktA4wwUXLP(2810);
+            formatComboBox.SelectedIndex = formatComboBox.FindStringExact(StringLookup.Strings.Get(166));
+            FooterLabel.Text = FooterLabel.Text + StringLookup.Strings.Get(536) + SoftwareAs + StringLookup.Strings.Get(2810);
         }
         /// <summary>
         /// Standard Windows Forms disposal: designer components are released only on an explicit

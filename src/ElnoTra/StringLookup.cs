@@ -1,6 +1,6 @@
 // Stand-in for the program's hidden string table. The program reads some of its texts by key
 // from a table that hides them from a reader; they stay hidden: each key gives its own number
-// as text (Get(20) is "20"), the same under both names.
+// as text (Get(20) is "20").
 namespace StringLookup
 {
     public static class Strings
@@ -8,11 +8,6 @@ namespace StringLookup
         public static string Get(int key)
         {
             return key.ToString();
-        }
-
-        public static string ktA4wwUXLP(int key)
-        {
-            return Get(key);
         }
     }
 }

@@ -206,7 +206,7 @@ namespace ElnoTra
             // 
             // browseButton
             // 
-            this.browseButton.Image = ((System.Drawing.Image)(resources.GetObject("IxIJJ6ujsp.Image")));
+            this.browseButton.Image = ((System.Drawing.Image)(resources.GetObject("browseButton.Image")));
             this.browseButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.browseButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.browseButton.Name = "browseButton";
@@ -222,7 +222,7 @@ namespace ElnoTra
             // 
             // uploadButton
             // 
-            this.uploadButton.Image = ((System.Drawing.Image)(resources.GetObject("tYyJTFXvJq.Image")));
+            this.uploadButton.Image = ((System.Drawing.Image)(resources.GetObject("uploadButton.Image")));
             this.uploadButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.uploadButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.uploadButton.Name = "uploadButton";
@@ -238,7 +238,7 @@ namespace ElnoTra
             // 
             // supportButton
             // 
-            this.supportButton.Image = ((System.Drawing.Image)(resources.GetObject("r9KJ5LGwbI.Image")));
+            this.supportButton.Image = ((System.Drawing.Image)(resources.GetObject("supportButton.Image")));
             this.supportButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.supportButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.supportButton.Name = "supportButton";
@@ -254,7 +254,7 @@ namespace ElnoTra
             // 
             // contactButton
             // 
-            this.contactButton.Image = ((System.Drawing.Image)(resources.GetObject("fEXJQcxPHx.Image")));
+            this.contactButton.Image = ((System.Drawing.Image)(resources.GetObject("contactButton.Image")));
             this.contactButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.contactButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.contactButton.Name = "contactButton";
@@ -270,7 +270,7 @@ namespace ElnoTra
             // 
             // exitButton
             // 
-            this.exitButton.Image = ((System.Drawing.Image)(resources.GetObject("e1uJUmZm52.Image")));
+            this.exitButton.Image = ((System.Drawing.Image)(resources.GetObject("exitButton.Image")));
             this.exitButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.exitButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.exitButton.Name = "exitButton";
@@ -337,7 +337,7 @@ namespace ElnoTra
             // 
             // treeImageList
             // 
-            this.treeImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("nMTJWjju5S.ImageStream")));
+            this.treeImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("treeImageList.ImageStream")));
             this.treeImageList.TransparentColor = System.Drawing.Color.Transparent;
             this.treeImageList.Images.SetKeyName(0, "folder.png");
             this.treeImageList.Images.SetKeyName(1, "MOSTBE.ico");
@@ -488,7 +488,7 @@ namespace ElnoTra
             // 
             // messageImageList
             // 
-            this.messageImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("j04JYaCCDr.ImageStream")));
+            this.messageImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("messageImageList.ImageStream")));
             this.messageImageList.TransparentColor = System.Drawing.Color.Transparent;
             this.messageImageList.Images.SetKeyName(0, "mailing_delivery_status_12.png");
             this.messageImageList.Images.SetKeyName(1, "mailread.png");
@@ -674,7 +674,7 @@ namespace ElnoTra
             // 
             this.logoPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.logoPictureBox.BackColor = System.Drawing.Color.Gainsboro;
-            this.logoPictureBox.Image = ((System.Drawing.Image)(resources.GetObject("nOIJAt8dZm.Image")));
+            this.logoPictureBox.Image = ((System.Drawing.Image)(resources.GetObject("logoPictureBox.Image")));
             this.logoPictureBox.Location = new System.Drawing.Point(545, 32);
             this.logoPictureBox.Name = "logoPictureBox";
             this.logoPictureBox.Size = new System.Drawing.Size(374, 47);

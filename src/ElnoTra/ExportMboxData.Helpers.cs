@@ -217,7 +217,7 @@ namespace ElnoTra
             DialogResult dialogResult = MessageBox.Show("Are you sure you want to close window?", "MBOX", MessageBoxButtons.YesNo);
             if (dialogResult == DialogResult.Yes)
             {
-                Cqly2LeqA = 1;
+                iCancel = 1;
                
                 // Errors from the thread state check are ignored so the window always closes after
                 // the user confirms.

@@ -40,7 +40,7 @@ namespace ElnoTra
 
         private int processedCount;
 
-        private int Cqly2LeqA;
+        private int iCancel;
 
         private string currentFileName;
 

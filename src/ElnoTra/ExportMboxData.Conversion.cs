@@ -21,7 +21,6 @@ namespace ElnoTra
         /// </summary>
         /// <param name="e">File Bytes</param>
         /// <returns>File bytes in string format</returns>
-        /// <requirements implementing method="SRS VA BE 09" />
         static string DecodeBytesToText(byte[] e)
         {
             using (MemoryStream s = new MemoryStream(e))
@@ -185,7 +184,6 @@ namespace ElnoTra
         /// </summary>
         /// <param name="address"></param>
         /// <returns>address</returns>
-        /// <requirements implementing method="SRS VA BE 18" />
         string StripUnwantedText(string address)
         {
             // Only "Bcc: " and "BCC: " followed by exactly one space are removed, anywhere in the
@@ -200,7 +198,6 @@ namespace ElnoTra
         /// <param name="_FileName">Name of the _ file.</param>
         /// <param name="_ByteArray">The _ byte array.</param>
         /// <returns></returns>
-        /// <requirements implementing method="SRS VA BE 20" />
         public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
         {
             // FileMode.Create replaces an existing file. Any exception is written to the console,
@@ -238,7 +235,6 @@ namespace ElnoTra
         /// </summary>
         /// <param name="FolderPath">The folder path.</param>
         /// <returns>Folder path</returns>
-        /// <requirements implementing method="SRS VA BE 03" />
         public string initFolder(string FolderPath)
         {
             try
@@ -302,7 +298,6 @@ namespace ElnoTra
         /// <param name="folderPath">The folder path.</param>
         /// <param name="FolderType">Type of the folder.</param>
         /// <returns>Folder Path</returns>
-        /// <requirements implementing method="SRS VA BE 03" />
         public string AddFolder(string folderPath, string FolderType)
         {
             string[] FolderPathArr = folderPath.Split('\\');
@@ -416,7 +411,6 @@ namespace ElnoTra
         /// <param name="da">The da.</param>
         /// <param name="Subject">The subject.</param>
         /// <returns>File path</returns>
-        /// <requirements implementing method="SRS VA BE 11" />
         private string CreateEmlFile(string F, string D, string u, string s, string t,
             string rB, string rc, string cc, string bc, string da, string Subject)
         {
@@ -708,7 +702,6 @@ namespace ElnoTra
         /// </summary>
         /// <param name="filepath">The filepath.</param>
         /// <returns>Text from each file</returns>
-        /// <requirements implementing method="SRS VA BE 09" />
         static string ReadTextSkippingNulls(string filepath)
         {
             StreamReader oStreamReader;

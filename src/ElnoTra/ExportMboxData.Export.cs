@@ -100,17 +100,13 @@ namespace ElnoTra
 
 
 							messages = new List<Mime>();
-							string folderpath = "";
-
 							#region "for mbox"
-							string sourcefoldernamepath = SourceFolderPath;
-							folderpath = clsFolderList.TreeNode.FullPath;
 							// Removes the source root from the node path to get the relative
 							// folder path used as the destination folder name. For example
 							// "C:\Mail\Inbox\Work" with SourceFolderPath "C:\Mail" gives
 							// "\Inbox\Work". Replace removes every occurrence, not only a leading
 							// one.
-							string desfolderpath = folderpath.Replace(sourcefoldernamepath, "");
+							string desfolderpath = clsFolderList.TreeNode.FullPath.Replace(SourceFolderPath, "");
 							#endregion
 							// Paths containing ".mbx" anywhere, in any case, are skipped entirely:
 							// no destination folder, no messages, though the log row above has
@@ -177,11 +173,9 @@ namespace ElnoTra
 														{
 															try
 															{
-																var maildata = new Mime();
-																// The Mime created just above is replaced at once;
-																// if Parse throws, the outer catch skips this file
+																// If Parse throws, the outer catch skips this file
 																// without touching count1.
-																maildata = Mime.Parse(fileItem.FullName);
+																var maildata = Mime.Parse(fileItem.FullName);
 																try
 																{
 
@@ -379,18 +373,18 @@ namespace ElnoTra
 
 											// Here the node path names a single mailbox file, not
 											// a directory.
-											string Quarantine = clsFolderList.TreeNode.FullPath;
-											bool addedLine = true;
+											string mboxFilePath = clsFolderList.TreeNode.FullPath;
+											bool firstLine = true;
 											// A fixed temp folder is shared by all runs and
 											// formats; it is emptied and recreated for every
 											// mailbox file so leftover message files from earlier
 											// files are not reused.
-											string folder1 = Path.GetTempPath() + @"VSPLMBOXTEMP\";
-											if (Directory.Exists(folder1))
+											string tempFolder = Path.GetTempPath() + @"VSPLMBOXTEMP\";
+											if (Directory.Exists(tempFolder))
 											{
-												DeleteDirectoryContents(folder1);
+												DeleteDirectoryContents(tempFolder);
 											}
-											Directory.CreateDirectory(folder1);
+											Directory.CreateDirectory(tempFolder);
 											// Collects the lines of the message currently being
 											// read; it is written out and cleared at each
 											// separator line.
@@ -401,7 +395,7 @@ namespace ElnoTra
 											// so read errors surface inside the inner try and end
 											// the file's processing at that point. A closing
 											// separator flushes the last message.
-											IEnumerable<string> lines = ReadLines(Quarantine).Concat(new[] { "From -" });
+											IEnumerable<string> lines = ReadLines(mboxFilePath).Concat(new[] { "From -" });
 											try
 											{
 												foreach (var line in lines)
@@ -409,11 +403,11 @@ namespace ElnoTra
 
 													// A line starting with "From -" starts a
 													// new message and flushes the one collected so far.
-													// addedLine is false from the second line on, so a
+													// firstLine is false from the second line on, so a
 													// separator on the first line is ignored. The test
 													// is case-sensitive, and the separator line itself
 													// is never appended to any message.
-													if (line.StartsWith("From -") && addedLine == false)
+													if (line.StartsWith("From -") && firstLine == false)
 													{
 														// The same trial limit as the directory branch: once
 														// count1 exceeds 30, the rest of the file is
@@ -430,15 +424,13 @@ namespace ElnoTra
 															// for any count. Every message therefore goes to the
 															// same temp file, "10.mbx", and each write
 															// overwrites the last.
-															string count111 = count1.ToString("10");
-															string dirFile = folder1 + count111 + ".mbx";
+															string dirFile = tempFolder + count1.ToString("10") + ".mbx";
 															// The message is written to disk because Mime.Parse
 															// is called with a file path here.
 															System.IO.File.WriteAllText(dirFile, sendMsg);
 															try
 															{
-																var maildata = new Mime();
-																maildata = Mime.Parse(dirFile);
+																var maildata = Mime.Parse(dirFile);
 
 																MimeEntity[] entities = maildata.MimeEntities;
 																var message1 = new Aspose.Email.Mapi.MapiMessage();
@@ -576,7 +568,7 @@ namespace ElnoTra
 													}
 													// From the first line on, a separator is honoured;
 													// this stays false for the rest of the file.
-													addedLine = false;
+													firstLine = false;
 												}
 											}
 											catch (Exception exp)
@@ -603,8 +595,6 @@ namespace ElnoTra
 										}
 										#endregion
 									}
-									// This value is read but not used further here.
-									int count = currentFolder.ContentCount;
 								}
 								catch (Exception exp)
 								{
@@ -649,19 +639,14 @@ namespace ElnoTra
 
 
 							messages = new List<Mime>();
-							string folderpath = "";
-
 							#region "for Eml"
-							string sourcefoldernamepath = SourceFolderPath;
-							folderpath = clsFolderList.TreeNode.FullPath;
-							string desfolderpath = folderpath.Replace(sourcefoldernamepath, "");
+							string desfolderpath = clsFolderList.TreeNode.FullPath.Replace(SourceFolderPath, "");
 							#endregion
 							if (!desfolderpath.ToLower().Contains(".mbx"))
 							{
-								// The Replace swaps "\" for "\" and changes nothing. The relative
-								// path already starts with "\", so the join gives a doubled
-								// separator, which Windows path handling accepts.
-								desfolderpath = mboxFileName + @"\" + desfolderpath.Replace(@"\", @"\");
+								// The relative path already starts with "\", so the join gives a
+								// doubled separator, which Windows path handling accepts.
+								desfolderpath = mboxFileName + @"\" + desfolderpath;
 								// CreateDirectory is a no-op when the folder exists, and it
 								// creates any missing parents.
 								System.IO.Directory.CreateDirectory(desfolderpath);
@@ -712,8 +697,7 @@ namespace ElnoTra
 														{
 															try
 															{
-																var maildata = new Mime();
-																maildata = Mime.Parse(fileItem.FullName);
+																var maildata = Mime.Parse(fileItem.FullName);
 																try
 																{
 																	MimeEntity[] entities = maildata.MimeEntities;
@@ -799,7 +783,7 @@ namespace ElnoTra
 																	// subject "Re: A/B" at index 4 gives "Re_ A_B4" once
 																	// ':' is also replaced below. A missing subject
 																	// leaves the index alone.
-																	string replacce = (message.Subject ?? "")
+																	string fileName = (message.Subject ?? "")
 																		.Replace("-", "_")
 																		.Replace("\\", "_")
 																		.Replace("/", "_")
@@ -808,9 +792,9 @@ namespace ElnoTra
 																		+ count1;
 																	// Replaces every remaining character that is invalid
 																	// in Windows file names with "_".
-																	replacce = string.Join("_", replacce.Split(Path.GetInvalidFileNameChars()));
+																	fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 																	// DefaultEml writes the MapiMessage as EML.
-																	message.Save(desfolderpath + "\\" + replacce + ".eml", Aspose.Email.SaveOptions.DefaultEml);
+																	message.Save(desfolderpath + "\\" + fileName + ".eml", Aspose.Email.SaveOptions.DefaultEml);
 																	// Set only after a successful save, so a failed save
 																	// leaves this count unchanged while
 																	// loaded_message_count still advances.
@@ -893,23 +877,23 @@ namespace ElnoTra
 											}
 											#endregion
 
-											string Quarantine = clsFolderList.TreeNode.FullPath;
-											bool addedLine = true;
-											string folder1 = Path.GetTempPath() + @"VSPLMBOXTEMP\";
-											if (Directory.Exists(folder1))
+											string mboxFilePath = clsFolderList.TreeNode.FullPath;
+											bool firstLine = true;
+											string tempFolder = Path.GetTempPath() + @"VSPLMBOXTEMP\";
+											if (Directory.Exists(tempFolder))
 											{
-												DeleteDirectoryContents(folder1);
+												DeleteDirectoryContents(tempFolder);
 											}
-											Directory.CreateDirectory(folder1);
+											Directory.CreateDirectory(tempFolder);
 											StringBuilder message = new StringBuilder();
 
 											int count1 = 0;
-											IEnumerable<string> lines = ReadLines(Quarantine).Concat(new[] { "From -" });
+											IEnumerable<string> lines = ReadLines(mboxFilePath).Concat(new[] { "From -" });
 											try
 											{
 												foreach (var line in lines)
 												{
-													if (line.StartsWith("From -") && addedLine == false)
+													if (line.StartsWith("From -") && firstLine == false)
 													{
 														if (SoftwareAs != "DH" && count1 > 30)
 														{
@@ -918,13 +902,11 @@ namespace ElnoTra
 														else
 														{
 															string sendMsg = message.ToString();
-															string count111 = count1.ToString("10");
-															string dirFile = folder1 + count111 + ".mbx";
+															string dirFile = tempFolder + count1.ToString("10") + ".mbx";
 															System.IO.File.WriteAllText(dirFile, sendMsg);
 															try
 															{
-																var maildata = new Mime();
-																maildata = Mime.Parse(dirFile);
+																var maildata = Mime.Parse(dirFile);
 
 																MimeEntity[] entities = maildata.MimeEntities;
 																var message1 = new Aspose.Email.Mapi.MapiMessage();
@@ -1005,18 +987,18 @@ namespace ElnoTra
 
 																}
 																// Same naming rule as the directory branch.
-																string replacce = (message1.Subject ?? "")
+																string fileName = (message1.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
 																	.Replace("<", "_")
 
 																	+ count1;
-																replacce = string.Join("_", replacce.Split(Path.GetInvalidFileNameChars()));
+																fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 																// A save failure skips the log update for this
 																// message, but the buffer is still cleared and
 																// count1 still advances.
-																message1.Save(desfolderpath + "\\" + replacce + ".eml", Aspose.Email.SaveOptions.DefaultEml);
+																message1.Save(desfolderpath + "\\" + fileName + ".eml", Aspose.Email.SaveOptions.DefaultEml);
 																#region
 
 																CurrentLogEntry.loaded_message_count = count1;
@@ -1062,7 +1044,7 @@ namespace ElnoTra
 													{
 														message.AppendLine(line);
 													}
-													addedLine = false;
+													firstLine = false;
 												}
 											}
 											catch (Exception exp)
@@ -1086,7 +1068,6 @@ namespace ElnoTra
 										}
 										#endregion
 									}
-									int count = currentFolder.ContentCount;
 								}
 								catch (Exception exp)
 								{
@@ -1131,16 +1112,12 @@ namespace ElnoTra
 
 
 							messages = new List<Mime>();
-							string folderpath = "";
-
 							#region "for Msg"
-							string sourcefoldernamepath = SourceFolderPath;
-							folderpath = clsFolderList.TreeNode.FullPath;
-							string desfolderpath = folderpath.Replace(sourcefoldernamepath, "");
+							string desfolderpath = clsFolderList.TreeNode.FullPath.Replace(SourceFolderPath, "");
 							#endregion
 							if (!desfolderpath.ToLower().Contains(".mbx"))
 							{
-								desfolderpath = mboxFileName + @"\" + desfolderpath.Replace(@"\", @"\");
+								desfolderpath = mboxFileName + @"\" + desfolderpath;
 								System.IO.Directory.CreateDirectory(desfolderpath);
 								try
 								{
@@ -1187,8 +1164,7 @@ namespace ElnoTra
 														{
 															try
 															{
-																var maildata = new Mime();
-																maildata = Mime.Parse(fileItem.FullName);
+																var maildata = Mime.Parse(fileItem.FullName);
 																try
 																{
 																	MimeEntity[] entities = maildata.MimeEntities;
@@ -1268,17 +1244,17 @@ namespace ElnoTra
 																		catch
 																		{ }
 																	}
-																	string replacce = (message.Subject ?? "")
+																	string fileName = (message.Subject ?? "")
 																		.Replace("-", "_")
 																		.Replace("\\", "_")
 																		.Replace("/", "_")
 																		.Replace("<", "_")
 
 																		+ count1;
-																	replacce = string.Join("_", replacce.Split(Path.GetInvalidFileNameChars()));
+																	fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 																	// The content is EML through DefaultEml, while only
 																	// the extension is ".mbx".
-																	message.Save(desfolderpath + "\\" + replacce + ".mbx", Aspose.Email.SaveOptions.DefaultEml);
+																	message.Save(desfolderpath + "\\" + fileName + ".mbx", Aspose.Email.SaveOptions.DefaultEml);
 																	CurrentLogEntry.saved_message_count = count1 + 1;
 																	#region
 
@@ -1358,24 +1334,24 @@ namespace ElnoTra
 											}
 											#endregion
 
-											string Quarantine = clsFolderList.TreeNode.FullPath;
-											bool addedLine = true;
-											string folder1 = Path.GetTempPath() + @"VSPLMBOXTEMP\";
-											if (Directory.Exists(folder1))
+											string mboxFilePath = clsFolderList.TreeNode.FullPath;
+											bool firstLine = true;
+											string tempFolder = Path.GetTempPath() + @"VSPLMBOXTEMP\";
+											if (Directory.Exists(tempFolder))
 											{
-												DeleteDirectoryContents(folder1);
+												DeleteDirectoryContents(tempFolder);
 											}
-											Directory.CreateDirectory(folder1);
+											Directory.CreateDirectory(tempFolder);
 											StringBuilder message = new StringBuilder();
 
 											int count1 = 0;
-											IEnumerable<string> lines = ReadLines(Quarantine).Concat(new[] { "From -" });
+											IEnumerable<string> lines = ReadLines(mboxFilePath).Concat(new[] { "From -" });
 											try
 											{
 												foreach (var line in lines)
 												{
 
-													if (line.StartsWith("From -") && addedLine == false)
+													if (line.StartsWith("From -") && firstLine == false)
 													{
 														#region
 														if (SoftwareAs != "DH" && count1 > 30)
@@ -1387,13 +1363,11 @@ namespace ElnoTra
 														else
 														{
 															string sendMsg = message.ToString();
-															string count111 = count1.ToString("10");
-															string dirFile = folder1 + count111 + ".mbx";
+															string dirFile = tempFolder + count1.ToString("10") + ".mbx";
 															System.IO.File.WriteAllText(dirFile, sendMsg);
 															try
 															{
-																var maildata = new Mime();
-																maildata = Mime.Parse(dirFile);
+																var maildata = Mime.Parse(dirFile);
 
 																MimeEntity[] entities = maildata.MimeEntities;
 																var message1 = new Aspose.Email.Mapi.MapiMessage();
@@ -1472,17 +1446,17 @@ namespace ElnoTra
 																	catch
 																	{ }
 																}
-																string replacce = (message1.Subject ?? "")
+																string fileName = (message1.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
 																	.Replace("<", "_")
 
 																	+ count1;
-																replacce = string.Join("_", replacce.Split(Path.GetInvalidFileNameChars()));
+																fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 																// Same as the directory branch: EML content written
 																// under a ".mbx" extension.
-																message1.Save(desfolderpath + "\\" + replacce + ".mbx", Aspose.Email.SaveOptions.DefaultEml);
+																message1.Save(desfolderpath + "\\" + fileName + ".mbx", Aspose.Email.SaveOptions.DefaultEml);
 																#region
 
 																CurrentLogEntry.loaded_message_count = count1;
@@ -1528,7 +1502,7 @@ namespace ElnoTra
 													{
 														message.AppendLine(line);
 													}
-													addedLine = false;
+													firstLine = false;
 												}
 											}
 											catch (Exception exp)
@@ -1552,7 +1526,6 @@ namespace ElnoTra
 										}
 										#endregion
 									}
-									int count = currentFolder.ContentCount;
 								}
 								catch (Exception exp)
 								{
@@ -1595,16 +1568,12 @@ namespace ElnoTra
 
 
 							messages = new List<Mime>();
-							string folderpath = "";
-
 							#region "for Html"
-							string sourcefoldernamepath = SourceFolderPath;
-							folderpath = clsFolderList.TreeNode.FullPath;
-							string desfolderpath = folderpath.Replace(sourcefoldernamepath, "");
+							string desfolderpath = clsFolderList.TreeNode.FullPath.Replace(SourceFolderPath, "");
 							#endregion
 							if (!desfolderpath.ToLower().Contains(".mbx"))
 							{
-								desfolderpath = mboxFileName + @"\" + desfolderpath.Replace(@"\", @"\");
+								desfolderpath = mboxFileName + @"\" + desfolderpath;
 								System.IO.Directory.CreateDirectory(desfolderpath);
 								try
 								{
@@ -1651,8 +1620,7 @@ namespace ElnoTra
 														{
 															try
 															{
-																var maildata = new Mime();
-																maildata = Mime.Parse(fileItem.FullName);
+																var maildata = Mime.Parse(fileItem.FullName);
 																try
 																{
 																	MimeEntity[] entities = maildata.MimeEntities;
@@ -1732,17 +1700,17 @@ namespace ElnoTra
 																		catch
 																		{ }
 																	}
-																	string replacce = (message.Subject ?? "")
+																	string fileName = (message.Subject ?? "")
 																		.Replace("-", "_")
 																		.Replace("\\", "_")
 																		.Replace("/", "_")
 																		.Replace("<", "_")
 
 																		+ count1;
-																	replacce = string.Join("_", replacce.Split(Path.GetInvalidFileNameChars()));
+																	fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 																	// DefaultHtml renders the message as an HTML
 																	// document, headers and body together.
-																	message.Save(desfolderpath + "\\" + replacce + ".html", Aspose.Email.SaveOptions.DefaultHtml);
+																	message.Save(desfolderpath + "\\" + fileName + ".html", Aspose.Email.SaveOptions.DefaultHtml);
 																	CurrentLogEntry.saved_message_count = count1 + 1;
 																	#region
 
@@ -1822,24 +1790,24 @@ namespace ElnoTra
 											}
 											#endregion
 
-											string Quarantine = clsFolderList.TreeNode.FullPath;
-											bool addedLine = true;
-											string folder1 = Path.GetTempPath() + @"VSPLMBOXTEMP\";
-											if (Directory.Exists(folder1))
+											string mboxFilePath = clsFolderList.TreeNode.FullPath;
+											bool firstLine = true;
+											string tempFolder = Path.GetTempPath() + @"VSPLMBOXTEMP\";
+											if (Directory.Exists(tempFolder))
 											{
-												DeleteDirectoryContents(folder1);
+												DeleteDirectoryContents(tempFolder);
 											}
-											Directory.CreateDirectory(folder1);
+											Directory.CreateDirectory(tempFolder);
 											StringBuilder message = new StringBuilder();
 
 											int count1 = 0;
-											IEnumerable<string> lines = ReadLines(Quarantine).Concat(new[] { "From -" });
+											IEnumerable<string> lines = ReadLines(mboxFilePath).Concat(new[] { "From -" });
 											try
 											{
 												foreach (var line in lines)
 												{
 
-													if (line.StartsWith("From -") && addedLine == false)
+													if (line.StartsWith("From -") && firstLine == false)
 													{
 														#region
 														if (SoftwareAs != "DH" && count1 > 30)
@@ -1851,13 +1819,11 @@ namespace ElnoTra
 														else
 														{
 															string sendMsg = message.ToString();
-															string count111 = count1.ToString("10");
-															string dirFile = folder1 + count111 + ".mbx";
+															string dirFile = tempFolder + count1.ToString("10") + ".mbx";
 															System.IO.File.WriteAllText(dirFile, sendMsg);
 															try
 															{
-																var maildata = new Mime();
-																maildata = Mime.Parse(dirFile);
+																var maildata = Mime.Parse(dirFile);
 
 																MimeEntity[] entities = maildata.MimeEntities;
 																var message1 = new Aspose.Email.Mapi.MapiMessage();
@@ -1936,17 +1902,17 @@ namespace ElnoTra
 																	catch
 																	{ }
 																}
-																string replacce = (message1.Subject ?? "")
+																string fileName = (message1.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
 																	.Replace("<", "_")
 
 																	+ count1;
-																replacce = string.Join("_", replacce.Split(Path.GetInvalidFileNameChars()));
+																fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 																// HTML output for messages split out of a single
 																// mailbox file.
-																message1.Save(desfolderpath + "\\" + replacce + ".html", Aspose.Email.SaveOptions.DefaultHtml);
+																message1.Save(desfolderpath + "\\" + fileName + ".html", Aspose.Email.SaveOptions.DefaultHtml);
 
 																#region
 
@@ -1993,7 +1959,7 @@ namespace ElnoTra
 													{
 														message.AppendLine(line);
 													}
-													addedLine = false;
+													firstLine = false;
 												}
 											}
 											catch (Exception exp)
@@ -2017,7 +1983,6 @@ namespace ElnoTra
 										}
 										#endregion
 									}
-									int count = currentFolder.ContentCount;
 								}
 								catch (Exception exp)
 								{

@@ -260,7 +260,7 @@ namespace ElnoTra
             this.SizeGripStyle = SizeGripStyle.Show;
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = StringLookup.Strings.Get(3700);
-            this.Load += new EventHandler(this.OnFormLoad2);
+            this.Load += new EventHandler(this.ExportMboxData_Load);
             this.FormClosing += new FormClosingEventHandler(this.StopWorkerOnClose);
             this.SourceGroup.ResumeLayout(false);
             this.SourceGroup.PerformLayout();
@@ -425,7 +425,7 @@ namespace ElnoTra
         /// </summary>
         private sealed class FolderScanState
         {
-            public clsFolderList FolderList2;
+            public clsFolderList Folder;
             public ExportMboxData Owner;
 
             public void ShowFolderStatus()
@@ -433,7 +433,7 @@ namespace ElnoTra
                 // Switches back to block style so the per-message percentages set later show as
                 // filled blocks instead of the marquee animation.
                 Owner.ProgressBar.Style = ProgressBarStyle.Blocks;
-                Owner.statusLabel.Text = StringLookup.Strings.Get(322) + FolderList2.TreeNode.FullPath + StringLookup.Strings.Get(364);
+                Owner.statusLabel.Text = StringLookup.Strings.Get(322) + Folder.TreeNode.FullPath + StringLookup.Strings.Get(364);
             }
         }
 

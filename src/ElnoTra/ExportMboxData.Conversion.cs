@@ -19,11 +19,11 @@ namespace ElnoTra
         /// <summary>
         /// Get the attached file bytes in text format
         /// </summary>
-        /// <param name="e">File Bytes</param>
+        /// <param name="bytes">File Bytes</param>
         /// <returns>File bytes in string format</returns>
-        static string DecodeBytesToText(byte[] e)
+        static string DecodeBytesToText(byte[] bytes)
         {
-            using (MemoryStream s = new MemoryStream(e))
+            using (MemoryStream s = new MemoryStream(bytes))
             {
                 // StreamReader decodes as UTF-8 by default and honours a byte order mark if the
                 // bytes start with one.
@@ -61,10 +61,7 @@ namespace ElnoTra
                                 {
                                     try
                                     {
-                                        // An address that is not a MailboxAddress makes this cast
-                                        // throw. It is skipped by the catch, and the rest of the
-                                        // list still runs.
-                                        MailboxAddress sender = (MailboxAddress)from[j];
+                                        MailboxAddress sender = from[j];
                                         if (sender != null)
                                         {
                                             // Only an empty display name falls back to the
@@ -102,7 +99,7 @@ namespace ElnoTra
                                 {
                                     try
                                     {
-                                        MailboxAddress item = (MailboxAddress)cc[j];
+                                        MailboxAddress item = cc[j];
                                         if (item != null)
                                         {
                                             msg.Recipients.Add(item.EmailAddress, item.DisplayName, MapiRecipientType.MAPI_CC);
@@ -127,7 +124,7 @@ namespace ElnoTra
                                 {
                                     try
                                     {
-                                        MailboxAddress item = (MailboxAddress)Bcc[j];
+                                        MailboxAddress item = Bcc[j];
                                         if (item != null)
                                         {
                                             msg.Recipients.Add(item.EmailAddress, item.DisplayName, MapiRecipientType.MAPI_BCC);
@@ -153,7 +150,7 @@ namespace ElnoTra
                                 {
                                     try
                                     {
-                                        MailboxAddress item = (MailboxAddress)to[j];
+                                        MailboxAddress item = to[j];
                                         if (item != null)
                                         {
                                             msg.Recipients.Add(item.EmailAddress, item.DisplayName, MapiRecipientType.MAPI_TO);
@@ -399,33 +396,33 @@ namespace ElnoTra
         /// <summary>
         /// MBOX to EML
         /// </summary>
-        /// <param name="F">The f.</param>
+        /// <param name="filePath">The file to write.</param>
         /// <param name="D">The d.</param>
-        /// <param name="u">The u.</param>
-        /// <param name="s">The s.</param>
-        /// <param name="t">The t.</param>
-        /// <param name="rB">The b.</param>
-        /// <param name="rc">The RC.</param>
+        /// <param name="body">The body text.</param>
+        /// <param name="bodyType">".txt" or ".html".</param>
+        /// <param name="attachments">Attachment file paths, each followed by ';'.</param>
+        /// <param name="from">The senders.</param>
+        /// <param name="to">The recipients.</param>
         /// <param name="cc">The Cc.</param>
-        /// <param name="bc">The bc.</param>
-        /// <param name="da">The da.</param>
+        /// <param name="bcc">The Bcc recipients.</param>
+        /// <param name="date">The date.</param>
         /// <param name="Subject">The subject.</param>
         /// <returns>File path</returns>
-        private string CreateEmlFile(string F, string D, string u, string s, string t,
-            string rB, string rc, string cc, string bc, string da, string Subject)
+        private string CreateEmlFile(string filePath, string D, string body, string bodyType, string attachments,
+            string from, string to, string cc, string bcc, string date, string Subject)
         {
             string filename = "";
             try
             {
-                Mime avcMailMessage = new Mime();
-                MimeEntity me = avcMailMessage.MainEntity;
+                Mime mailMessage = new Mime();
+                MimeEntity me = mailMessage.MainEntity;
                 me.To = new AddressList();
-                rc.Trim();
-                if (rc != "")
+                to.Trim();
+                if (to != "")
                 {
                     try
                     {
-                        string[] toArray_eml = Regex.Split(rc, ",");
+                        string[] toArray_eml = Regex.Split(to, ",");
                         foreach (string itemtoken in toArray_eml)
                         {
 
@@ -450,8 +447,7 @@ namespace ElnoTra
                                         emailid_ = toemlid[1];
                                         // Every '>' is removed, but any text after it stays part
                                         // of the address.
-                                        string Emailid_ = emailid_.Replace(">", "");
-                                        emailid_ = Emailid_;
+                                        emailid_ = emailid_.Replace(">", "");
                                     }
                                     // When the name equals the address, only the address is
                                     // stored, so no display name is added.
@@ -471,15 +467,15 @@ namespace ElnoTra
                     catch { }
                 }
                 #region from
-                if (rB != "")
+                if (from != "")
                 {
                     try
                     {
                         // From, Cc and Bcc lists are created only when their input is non-empty,
                         // whereas To is always created, even if it stays empty.
                         me.From = new AddressList();
-                        rB.Trim();
-                        string[] fromArray_eml = Regex.Split(rB, ",");
+                        from.Trim();
+                        string[] fromArray_eml = Regex.Split(from, ",");
                         foreach (string itemtoken in fromArray_eml)
                         {
                             if (itemtoken != "")
@@ -498,8 +494,7 @@ namespace ElnoTra
                                     {
                                         username = frmemlid[0];
                                         emailid_ = frmemlid[1];
-                                        string Emailid_ = emailid_.Replace(">", "");
-                                        emailid_ = Emailid_;
+                                        emailid_ = emailid_.Replace(">", "");
 
                                     }
                                     if (username == emailid_)
@@ -545,8 +540,7 @@ namespace ElnoTra
                                     {
                                         username = Ccemlid[0];
                                         emailid_ = Ccemlid[1];
-                                        string Emailid_ = emailid_.Replace(">", "");
-                                        emailid_ = Emailid_;
+                                        emailid_ = emailid_.Replace(">", "");
                                     }
                                     if (username == emailid_)
                                     {
@@ -565,13 +559,13 @@ namespace ElnoTra
                 }
                 #endregion cc
                 #region bcc
-                if (bc != "")
+                if (bcc != "")
                 {
                     try
                     {
                         me.Bcc = new AddressList();
-                        bc.Trim();
-                        string[] bcArray_eml = Regex.Split(bc, ",");
+                        bcc.Trim();
+                        string[] bcArray_eml = Regex.Split(bcc, ",");
                         foreach (string itemtoken in bcArray_eml)
                         {
                             if (itemtoken != "")
@@ -590,8 +584,7 @@ namespace ElnoTra
                                     {
                                         username = Ccemlid[0];
                                         emailid_ = Ccemlid[1];
-                                        string Emailid_ = emailid_.Replace(">", "");
-                                        emailid_ = Emailid_;
+                                        emailid_ = emailid_.Replace(">", "");
                                     }
                                     if (username == emailid_)
                                     {
@@ -611,13 +604,13 @@ namespace ElnoTra
                 #endregion bcc
 
 
-                if (da != null && da != "")
+                if (date != null && date != "")
                 {
                     try
                     {
                         // Parsing uses the current culture. A date that does not parse leaves the
                         // message undated instead of stopping the export.
-                        me.Date = DateTime.Parse(da);
+                        me.Date = DateTime.Parse(date);
                     }
                     catch
                     { }
@@ -633,13 +626,13 @@ namespace ElnoTra
                     // The message is made multipart/mixed even when there are no attachments, so
                     // the body is always a child part.
                     me.ContentType = MediaType_enum.Multipart_mixed;
-                    if (t != "")
+                    if (attachments != "")
                     {
                         // Attachments come as one string of file paths separated by ';'. Each part
                         // takes its file name from the last path component, so "C:\x\a.pdf"
                         // becomes "a.pdf".
-                        string[] t_attachment_arr = Regex.Split(t, ";");
-                        foreach (string itemtoken in t_attachment_arr)
+                        string[] attachment_arr = Regex.Split(attachments, ";");
+                        foreach (string itemtoken in attachment_arr)
                         {
                             if (itemtoken != "")
                             {
@@ -666,21 +659,22 @@ namespace ElnoTra
                 try
                 {
                     // The body part is added after the attachments, so it is always the last
-                    // child. If s is neither ".txt" nor ".html", an empty part is still added.
+                    // child. If bodyType is neither ".txt" nor ".html", an empty part is still
+                    // added.
                     MimeEntity ee_body = me.ChildEntities.Add();
-                    if (s == ".txt")
+                    if (bodyType == ".txt")
                     {
                         ee_body.ContentType = MediaType_enum.Text_plain;
                         ee_body.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
                         ee_body.ContentDisposition = ContentDisposition_enum.Inline;
-                        ee_body.DataText = u;
+                        ee_body.DataText = body;
                     }
-                    else if (s == ".html")
+                    else if (bodyType == ".html")
                     {
                         ee_body.ContentType = MediaType_enum.Text_html;
                         ee_body.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
                         ee_body.ContentDisposition = ContentDisposition_enum.Inline;
-                        ee_body.DataText = u;
+                        ee_body.DataText = body;
                     }
                 }
                 catch
@@ -688,13 +682,13 @@ namespace ElnoTra
                 #endregion
                 // The file is written even when any of the steps above failed, and the result
                 // holds whatever was set before the failure.
-                avcMailMessage.ToFile(F);
+                mailMessage.ToFile(filePath);
                 #endregion
             }
             catch { }
-            // F is returned whether or not writing succeeded, so callers cannot tell from this
-            // value whether the file exists.
-            return F;
+            // filePath is returned whether or not writing succeeded, so callers cannot tell from
+            // this value whether the file exists.
+            return filePath;
         }
 
         /// <summary>

@@ -108,18 +108,16 @@ namespace ElnoTra
             // This throws FormatException when the input is not valid Base64. The bytes are read
             // as UTF-8.
             byte[] encodedDataAsBytes = System.Convert.FromBase64String(encodedData);
-            string returnValue = System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
-            return returnValue;
+            return System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
 
         }
 
-        private static string ToBase64(object o)
+        private static string FirstItemToString(object o)
         {
             // A null argument gives an empty string. Anything else must be an object array, and
             // only its first element is used.
             if (o == null)
                 return "";
-            o.GetType();
             return ((object[])o)[0].ToString();
         }
 
@@ -163,17 +161,14 @@ namespace ElnoTra
 
         public string getPSTPath(string SelectedFolder)
         {
-            string pathpst = "";
             // The output is placed next to the chosen source folder, as "<folder>\<store
             // name>.pst".
-            pathpst = this.mboxFileName + "\\" + DestinationStoreName + ".pst";
+            string pathpst = this.mboxFileName + "\\" + DestinationStoreName + ".pst";
             // Only one retry is made. The time stamp comes from the current culture's date format,
             // with ':', '\\', '/' and spaces removed so the result is a valid file name.
             if (File.Exists(pathpst))
             {
-                string dt;
-                DateTime myDateTime = DateTime.Now;
-                dt = myDateTime.ToString();
+                string dt = DateTime.Now.ToString();
                 dt = dt.Replace(":", "");
                 dt = dt.Replace("\\", "");
                 dt = dt.Replace("/", "");
@@ -184,29 +179,29 @@ namespace ElnoTra
         }
 
 
-        private void ClearStatusMessage(object sender, EventArgs e)
+        private void SelectPstFormat(object sender, EventArgs e)
         {
             // Each radio handler stores a format code from "0" to "4", and the export reads it as
             // a string.
             exportFormat = "0";
         }
 
-        private void ShowStatusInitial(object sender, EventArgs e)
+        private void SelectEmlFormat(object sender, EventArgs e)
         {
             exportFormat = "1";
         }
 
-        private void ShowStatusProgress(object sender, EventArgs e)
+        private void SelectMbxFormat(object sender, EventArgs e)
         {
             exportFormat = "2";
         }
 
-        private void ShowStatusIdle(object sender, EventArgs e)
+        private void SelectHtmlFormat(object sender, EventArgs e)
         {
             exportFormat = "3";
         }
 
-        private void ShowStatusComplete(object sender, EventArgs e)
+        private void SelectUnhandledFormat(object sender, EventArgs e)
         {
 
             exportFormat = "4";

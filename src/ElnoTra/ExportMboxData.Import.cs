@@ -42,10 +42,9 @@ namespace ElnoTra {
                                     var FileExt = item.Extension;
                                     if (FileExt == StringLookup.Strings.Get(294)) {
                                         try {
-                                            Mime apimsg = new Mime();
-                                            apimsg = Mime.Parse(item.FullName);
+                                            Mime apimsg = Mime.Parse(item.FullName);
                                             messages.Add(apimsg);
-                                            clsMessageHeader hdr2 = new clsMessageHeader();
+                                            clsMessageHeader hdr = new clsMessageHeader();
                                             string from = "";
                                             string cc = "";
                                             string bcc = "";
@@ -66,10 +65,7 @@ namespace ElnoTra {
                                                             for (int i = 0; i < fromaddrlist.Count; i++) {
                                                                 if (fromaddrlist[i] != null) {
                                                                     try {
-                                                                        // The cast throws for address kinds other than
-                                                                        // MailboxAddress. The per-item catch skips that one
-                                                                        // address and keeps the rest of the list.
-                                                                        MailboxAddress addr = (MailboxAddress) fromaddrlist[i];
+                                                                        MailboxAddress addr = fromaddrlist[i];
                                                                         if (addr != null) {
                                                                             from = from + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                         }
@@ -84,7 +80,7 @@ namespace ElnoTra {
                                                             for (int i = 0; i < cclist.Count; i++) {
                                                                 if (cclist[i] != null) {
                                                                     try {
-                                                                        MailboxAddress addr = (MailboxAddress) cclist[i];
+                                                                        MailboxAddress addr = cclist[i];
                                                                         if (addr != null) {
                                                                             cc = cc + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                         }
@@ -99,7 +95,7 @@ namespace ElnoTra {
                                                             for (int i = 0; i < bcclist.Count; i++) {
                                                                 if (bcclist[i] != null) {
                                                                     try {
-                                                                        MailboxAddress addr = (MailboxAddress) bcclist[i];
+                                                                        MailboxAddress addr = bcclist[i];
                                                                         if (addr != null) {
                                                                             bcc = bcc + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                         }
@@ -114,7 +110,7 @@ namespace ElnoTra {
                                                             for (int i = 0; i < addrlist.Count; i++) {
                                                                 if (addrlist[i] != null) {
                                                                     try {
-                                                                        MailboxAddress addr = (MailboxAddress) addrlist[i];
+                                                                        MailboxAddress addr = addrlist[i];
                                                                         if (addr != null) {
                                                                             to = to + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                         }
@@ -132,21 +128,21 @@ namespace ElnoTra {
                                             // The default flag holds unless at least one
                                             // attachment has a file name. The archive branch also
                                             // accepts a content-type name.
-                                            hdr2.szATTSTAT = StringLookup.Strings.Get(2674);
+                                            hdr.szATTSTAT = StringLookup.Strings.Get(2674);
                                             for (int n = 0; n < apimsg.Attachments.Length; n++) {
                                                 if (apimsg.Attachments[n].ContentDisposition_FileName != null) {
-                                                    hdr2.szATTSTAT = StringLookup.Strings.Get(2688);
+                                                    hdr.szATTSTAT = StringLookup.Strings.Get(2688);
                                                 }
                                             }
                                             // The header number is taken before counter is
                                             // incremented, so headers are numbered from zero.
                                             // Files that fail to parse are skipped without using
                                             // up a number, so the numbers stay gapless.
-                                            hdr2.no = counter;
-                                            hdr2.szDate = sentDate.ToString();
-                                            hdr2.szFrom = from;
-                                            hdr2.szSubject = subject;
-                                            messageHeaders.Add(hdr2);
+                                            hdr.no = counter;
+                                            hdr.szDate = sentDate;
+                                            hdr.szFrom = from;
+                                            hdr.szSubject = subject;
+                                            messageHeaders.Add(hdr);
                                             counter++;
                                             CurrentLogEntry.loaded_message_count = counter;
                                             if (statusLabel.InvokeRequired) {
@@ -208,8 +204,7 @@ namespace ElnoTra {
                                     // i, so every message gets its own file and the files sort in
                                     // file order. With the format applied, message 7 is written as
                                     // its formatted index followed by the extension.
-                                    string counter2 = i.ToString(StringLookup.Strings.Get(508));
-                                    string emlPath = sTempPath + counter2 + StringLookup.Strings.Get(294);
+                                    string emlPath = sTempPath + i.ToString(StringLookup.Strings.Get(508)) + StringLookup.Strings.Get(294);
                                     File.WriteAllText(emlPath, eml);
                                     string from = "";
                                     string cc = "";
@@ -217,8 +212,7 @@ namespace ElnoTra {
                                     string subject = string.Empty;
                                     string to = "";
                                     string sentDate = "";
-                                    Mime apimsg = new Mime();
-                                    apimsg = Mime.Parse(emlPath);
+                                    Mime apimsg = Mime.Parse(emlPath);
                                     messages.Add(apimsg);
                                     hdr = new clsMessageHeader();
                                     MimeEntity[] props = apimsg.MimeEntities;
@@ -231,7 +225,7 @@ namespace ElnoTra {
                                                     for (int n = 0; n < fromaddrlist.Count; n++) {
                                                         if (fromaddrlist[n] != null) {
                                                             try {
-                                                                MailboxAddress addr = (MailboxAddress) fromaddrlist[n];
+                                                                MailboxAddress addr = fromaddrlist[n];
                                                                 if (addr != null) {
                                                                     from = from + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                 }
@@ -246,7 +240,7 @@ namespace ElnoTra {
                                                     for (int n = 0; n < cclist.Count; n++) {
                                                         if (cclist[n] != null) {
                                                             try {
-                                                                MailboxAddress addr = (MailboxAddress) cclist[n];
+                                                                MailboxAddress addr = cclist[n];
                                                                 if (addr != null) {
                                                                     cc = cc + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                 }
@@ -261,7 +255,7 @@ namespace ElnoTra {
                                                     for (int n = 0; n < bcclist.Count; n++) {
                                                         if (bcclist[n] != null) {
                                                             try {
-                                                                MailboxAddress addr = (MailboxAddress) bcclist[n];
+                                                                MailboxAddress addr = bcclist[n];
                                                                 if (addr != null) {
                                                                     bcc = bcc + addr.MailboxString + StringLookup.Strings.Get(1218);
                                                                 }
@@ -276,18 +270,18 @@ namespace ElnoTra {
                                                     for (int n = 0; n < addrlist.Count; n++) {
                                                         if (addrlist[n] != null) {
                                                             try {
-                                                                MailboxAddress addr = (MailboxAddress) addrlist[n];
+                                                                MailboxAddress addr = addrlist[n];
                                                                 if (addr != null) {
-                                                                    string to1 = addr.MailboxString;
-                                                                    to1 = to1.Replace(StringLookup.Strings.Get(2700), "");
+                                                                    string recipient = addr.MailboxString;
+                                                                    recipient = recipient.Replace(StringLookup.Strings.Get(2700), "");
                                                                     // With a single recipient the address is assigned
                                                                     // without the trailing separator. With several, each
                                                                     // address is appended with a separator after it, the
                                                                     // last one included.
                                                                     if (addrlist.Count == 1) {
-                                                                        to = to1;
+                                                                        to = recipient;
                                                                     } else {
-                                                                        to = to + to1 + StringLookup.Strings.Get(1218);
+                                                                        to = to + recipient + StringLookup.Strings.Get(1218);
                                                                     }
                                                                 }
                                                             } catch (Exception) { }
@@ -304,7 +298,7 @@ namespace ElnoTra {
                                         // In that case the date is searched for in the raw message
                                         // text, and ParseMessageDate falls back to the current
                                         // time when that search fails too.
-                                        if (sentDate.ToString() == DateTime.MinValue.ToString())
+                                        if (sentDate == DateTime.MinValue.ToString())
                                             sentDate = ParseMessageDate(eml).ToString();
                                     }
                                     hdr.szATTSTAT = StringLookup.Strings.Get(2674);
@@ -314,7 +308,7 @@ namespace ElnoTra {
                                         }
                                     }
                                     hdr.no = i;
-                                    hdr.szDate = sentDate.ToString();
+                                    hdr.szDate = sentDate;
                                     hdr.szFrom = from;
                                     hdr.szSubject = subject;
                                     messageHeaders.Add(hdr);
@@ -373,7 +367,7 @@ namespace ElnoTra {
             string reMatch = StringLookup.Strings.Get(2708);
             Match m = Regex.Match(data, reMatch, RegexOptions.IgnoreCase);
             if (m.Success) {
-                String trimData = m.Value.ToString();
+                String trimData = m.Value;
                 DateTime convertedDate;
                 if (DateTime.TryParse(trimData, out convertedDate)) {
                     return convertedDate;
@@ -384,7 +378,7 @@ namespace ElnoTra {
                 return DateTime.Now;
             }
         }
-        private void OnFormLoad2(object sender, EventArgs e) {
+        private void ExportMboxData_Load(object sender, EventArgs e) {
             formatComboBox.SelectedIndex = formatComboBox.FindStringExact(StringLookup.Strings.Get(166));
             FooterLabel.Text = FooterLabel.Text + StringLookup.Strings.Get(536) + SoftwareAs + StringLookup.Strings.Get(2810);
         }

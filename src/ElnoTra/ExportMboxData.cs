@@ -187,17 +187,17 @@ namespace ElnoTra
             }
         }
 
-        private string tempPath2;
+        private string tempFolderPath;
 
         public string tempPath
         {
             get
             {
-                return tempPath2;
+                return tempFolderPath;
             }
             set
             {
-                tempPath2 = value;
+                tempFolderPath = value;
             }
         }
 
@@ -215,7 +215,7 @@ namespace ElnoTra
             InitializeComponent();
         }
 
-        private void OnFormLoad(object e, EventArgs m)
+        private void OnFormLoad(object sender, EventArgs e)
         {
             // Overrides the constructor default, so until Start is clicked the format is lookup
             // entry 10.
@@ -227,7 +227,7 @@ namespace ElnoTra
         /// so the else branch runs only when StartButton's text is not lookup entry 20, and then
         /// the dialog just closes.
         /// </summary>
-        private void OnStartClick(object e, EventArgs m)
+        private void OnStartClick(object sender, EventArgs e)
         {
             try
             {
@@ -271,9 +271,9 @@ namespace ElnoTra
                         // Runs LoadData on a thread-pool thread so the dialog stays responsive.
                         // The worker is not kept in a field, and no completion or progress
                         // handlers are attached here.
-                        BackgroundWorker o = new BackgroundWorker();
-                        o.DoWork += new DoWorkEventHandler(LoadData);
-                        o.RunWorkerAsync();
+                        BackgroundWorker worker = new BackgroundWorker();
+                        worker.DoWork += new DoWorkEventHandler(LoadData);
+                        worker.RunWorkerAsync();
                     }
                     catch (Exception)
                     {

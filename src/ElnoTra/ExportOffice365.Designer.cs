@@ -368,8 +368,8 @@ namespace ElnoTra
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Export to Office365";
-            this.Load += new System.EventHandler(this.ConvertWizard_Step2_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ConvertWizard_Step2_FormClosing);
+            this.Load += new System.EventHandler(this.ExportOffice365_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ExportOffice365_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.fastObjectListView1)).EndInit();
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();

@@ -143,8 +143,7 @@ namespace ElnoTra
                                 {
                                     try
                                     {
-                                        Mime mime = new Mime();
-                                        mime = Mime.Parse(fi.FullName);
+                                        Mime mime = Mime.Parse(fi.FullName);
                                         string subject = mime.MainEntity.Subject;
                                         files.Add(mime);
                                         iCount++;
@@ -199,7 +198,7 @@ namespace ElnoTra
                     // Create directory if not exists
                     if (Directory.Exists(attachmentsPath))
                     {
-                        deleteDirectory(attachmentsPath);
+                        DeleteDirectoryContents(attachmentsPath);
                     }
 
                     Directory.CreateDirectory(attachmentsPath);
@@ -229,8 +228,7 @@ namespace ElnoTra
                                 var path = attachmentsPath + fileName + @".eml";
 
                                 System.IO.File.WriteAllText(path, allText);
-                                Mime _mime = new Mime();
-                                _mime = Mime.Parse(path);
+                                Mime _mime = Mime.Parse(path);
                                 string subject = _mime.MainEntity.Subject;
                                 files.Add(_mime);
 
@@ -278,7 +276,7 @@ namespace ElnoTra
         /// Empties path recursively but keeps path itself. Deletion errors stop the cleanup quietly
         /// and leave the remaining files in place.
         /// </summary>
-        private void deleteDirectory(string path)
+        private void DeleteDirectoryContents(string path)
         {
             try
             {
@@ -289,7 +287,7 @@ namespace ElnoTra
                 }
                 foreach (System.IO.DirectoryInfo subDirectory in dir.GetDirectories())
                 {
-                    deleteDirectory(subDirectory.FullName);
+                    DeleteDirectoryContents(subDirectory.FullName);
                     subDirectory.Delete();
                 }
             }
@@ -373,14 +371,11 @@ namespace ElnoTra
                             files = new List<Mime>();
                             #region "LoadFolder"
 
-                            string orgDir;
-                            string Soruce = SourceFolderPath;
-                            string DestDir = fCD.TreeNode.FullPath;
                             // The selected node's path with the source root removed becomes the
                             // server folder path. For example, root C:\Mail and node
                             // C:\Mail\Work\2020 give \Work\2020, which is created as Work/2020
                             // under the message folder root.
-                            orgDir = DestDir.Replace(Soruce, "");
+                            string orgDir = fCD.TreeNode.FullPath.Replace(SourceFolderPath, "");
 
                             // Paths containing .pst are skipped entirely. Only folders of .eml
                             // files and mailbox text files are uploaded by this loop.
@@ -438,13 +433,10 @@ namespace ElnoTra
                                                         }
                                                         try
                                                         {
-                                                            Mime mime = new Mime();
-                                                            mime = Mime.Parse(fi.FullName);
+                                                            Mime mime = Mime.Parse(fi.FullName);
 
                                                             try
                                                             {
-                                                                var result = mime.MimeEntities;
-                                                                Aspose.Email.Mapi.MapiMessage msgA = new Aspose.Email.Mapi.MapiMessage();
                                                                 string subjectA = "";
 
                                                                 // try to save message
@@ -548,8 +540,7 @@ namespace ElnoTra
                                                 pgbImport.Style = ProgressBarStyle.Marquee;
                                             }
 
-                                            string sPath = "";
-                                            sPath = fCD.TreeNode.FullPath;
+                                            string sPath = fCD.TreeNode.FullPath;
 
                                             bool flag = true;
 
@@ -562,7 +553,7 @@ namespace ElnoTra
                                             // Create directory if not exists
                                             if (Directory.Exists(attachmentsPath))
                                             {
-                                                deleteDirectory(attachmentsPath);
+                                                DeleteDirectoryContents(attachmentsPath);
                                             }
 
                                             Directory.CreateDirectory(attachmentsPath);
@@ -606,11 +597,8 @@ namespace ElnoTra
 
                                                         try
                                                         {
-                                                            Mime msg = new Mime();
-                                                            msg = Mime.Parse(path);
-                                                            var result = msg.MimeEntities;
-                                                            string subjectA = "";
-                                                            subjectA = msg.MainEntity.Subject;
+                                                            Mime msg = Mime.Parse(path);
+                                                            string subjectA = msg.MainEntity.Subject;
 
                                                             // try to save message
                                                             CreateEMLEXCH(path);
@@ -668,10 +656,6 @@ namespace ElnoTra
 
                                                     flag = false;
                                                 }
-
-                                                // This result is discarded and has no effect on
-                                                // lines.
-                                                Enumerable.DefaultIfEmpty<string>(lines);
                                             }
                                             catch (Exception)
                                             {
@@ -835,16 +819,13 @@ namespace ElnoTra
         /// </summary>
         private Microsoft.Exchange.WebServices.Data.Folder GetSelectedFolderDatastoreEXCH(string folderPath, string folderClass)
         {
-            Microsoft.Exchange.WebServices.Data.Folder fRoot = null;
             try
             {
-                fRoot = CreateFolderEXCH(folderPath, folderClass);
-                return fRoot;
+                return CreateFolderEXCH(folderPath, folderClass);
             }
             catch (Exception)
             {
-                fRoot = Microsoft.Exchange.WebServices.Data.Folder.Bind(service, Microsoft.Exchange.WebServices.Data.WellKnownFolderName.Inbox);
-                return fRoot;
+                return Microsoft.Exchange.WebServices.Data.Folder.Bind(service, Microsoft.Exchange.WebServices.Data.WellKnownFolderName.Inbox);
             }
         }
 
@@ -1006,8 +987,7 @@ namespace ElnoTra
                                     {
                                         Email = arr1[0];
                                         EmailName = arr1[1];
-                                        string str = EmailName.Replace(">", "");
-                                        EmailName = str;
+                                        EmailName = EmailName.Replace(">", "");
                                     }
                                     // When the name equals the address, the address is added
                                     // without a display name.
@@ -1060,8 +1040,7 @@ namespace ElnoTra
                                     {
                                         Email = arr1[0];
                                         EmailName = arr1[1];
-                                        string str = EmailName.Replace(">", "");
-                                        EmailName = str;
+                                        EmailName = EmailName.Replace(">", "");
                                     }
                                     if (Email == EmailName)
                                     {
@@ -1111,8 +1090,7 @@ namespace ElnoTra
                                     {
                                         Email = arr1[0];
                                         EmailName = arr1[1];
-                                        string str = EmailName.Replace(">", "");
-                                        EmailName = str;
+                                        EmailName = EmailName.Replace(">", "");
                                     }
                                     if (Email == EmailName)
                                     {
@@ -1163,8 +1141,7 @@ namespace ElnoTra
                                     {
                                         Email = arr1[0];
                                         EmailName = arr1[1];
-                                        string str = EmailName.Replace(">", "");
-                                        EmailName = str;
+                                        EmailName = EmailName.Replace(">", "");
                                     }
                                     if (Email == EmailName)
                                     {
@@ -1420,7 +1397,7 @@ namespace ElnoTra
             return System.Text.Encoding.UTF8.GetString(binarydata);
         }
 
-        private static string TostringX(object MyStr)
+        private static string FirstItemToString(object MyStr)
         {
             if (MyStr == null)
             {
@@ -1428,7 +1405,6 @@ namespace ElnoTra
             }
             else
             {
-                Type type = MyStr.GetType();
                 // MyStr must be an object array with at least one element. The first element's
                 // text is returned.
                 return ((object[])MyStr)[0].ToString();
@@ -1485,7 +1461,7 @@ namespace ElnoTra
 
         }
 
-        private void ConvertWizard_Step2_FormClosing(object sender, FormClosingEventArgs e)
+        private void ExportOffice365_FormClosing(object sender, FormClosingEventArgs e)
         {
             try
             {
@@ -1502,7 +1478,7 @@ namespace ElnoTra
 
         }
 
-        private void ConvertWizard_Step2_Load(object sender, EventArgs e)
+        private void ExportOffice365_Load(object sender, EventArgs e)
         {
             // SERVER "2" selects on-premise Exchange. Any other value selects Office 365 in the
             // UI.
@@ -1520,12 +1496,12 @@ namespace ElnoTra
 
         #region Generic Connection Class and Helper Method
 
-        private bool ValidateIPAddress(string url)
+        private bool ValidateEmailAddress(string emailAddress)
         {
             try
             {
-                System.Net.Mail.MailAddress address = new System.Net.Mail.MailAddress(url);
-                return address.Address == url;
+                System.Net.Mail.MailAddress address = new System.Net.Mail.MailAddress(emailAddress);
+                return address.Address == emailAddress;
 
             }
             catch
@@ -1591,14 +1567,12 @@ namespace ElnoTra
                     // cmbVersion is not used here.
                     service.Url = new Uri("https://outlook.office365.com/ews/exchange.asmx");
 
-                    Mailbox object2 = new Mailbox(sMailId);
-
                     try
                     {
                         var folderView = new FolderView(int.MaxValue);
                         // Listing the root folders is the connection test. Credentials and URL are
                         // only checked by this first call.
-                        var result = service.FindFolders(Microsoft.Exchange.WebServices.Data.WellKnownFolderName.MsgFolderRoot, folderView);
+                        service.FindFolders(Microsoft.Exchange.WebServices.Data.WellKnownFolderName.MsgFolderRoot, folderView);
 
 
                         isConnFlag = true;
@@ -1619,12 +1593,10 @@ namespace ElnoTra
                     service.Credentials = new WebCredentials(sMailId, sPassword); // Email Address and Password of Outlook Account
                     service.Url = new Uri("https://" + Url + "/ews/exchange.asmx"); // EWS URL
 
-                    Mailbox object2 = new Mailbox(sMailId);
-
                     try
                     {
                         var folderView = new FolderView(int.MaxValue);
-                        var result = service.FindFolders(Microsoft.Exchange.WebServices.Data.WellKnownFolderName.MsgFolderRoot, folderView);
+                        service.FindFolders(Microsoft.Exchange.WebServices.Data.WellKnownFolderName.MsgFolderRoot, folderView);
 
                         isConnFlag = true;
                     }
@@ -1711,7 +1683,7 @@ namespace ElnoTra
                     txtPassword.Focus();
                     return;
                 }
-                if (!ValidateIPAddress(txtEmailId.Text))
+                if (!ValidateEmailAddress(txtEmailId.Text))
                 {
                     MessageBox.Show("Please Enter Valid Email Address", ProductInfo.pd_title);
                     txtEmailId.Focus();

@@ -37,13 +37,6 @@ namespace Microsoft.Exchange.WebServices.Data
         public string UserName { get; private set; }
     }
 
-    public class Mailbox
-    {
-        public Mailbox(string smtpAddress)
-        {
-        }
-    }
-
     public class FolderView
     {
         public FolderView(int pageSize)

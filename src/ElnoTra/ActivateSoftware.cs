@@ -131,13 +131,3 @@ namespace ElnoTra
         }
     }
 }
-
-namespace Licensing
-{
-    /// <summary>
-    /// The activation dialog under the name that Contact Us uses.
-    /// </summary>
-    public class Activation : ElnoTra.ActivateSoftware
-    {
-    }
-}

@@ -451,28 +451,28 @@ namespace ElnoTra
         }
         private void BrowseFiles_Click(object sender, EventArgs e)
         {
-            BrowseLoadDialog bg2 = new BrowseLoadDialog();
-            bg2.Owner = this;
-            bg2.pd = pd;
-            bg2.StartPosition = FormStartPosition.CenterScreen;
+            BrowseLoadDialog browseDialog = new BrowseLoadDialog();
+            browseDialog.Owner = this;
+            browseDialog.pd = pd;
+            browseDialog.StartPosition = FormStartPosition.CenterScreen;
 
-            bg2.FormClosed += new FormClosedEventHandler((sdr, gesd) =>
+            browseDialog.FormClosed += new FormClosedEventHandler((sdr, gesd) =>
             {
 
-                if (bg2 != null && !bg2.CancelProcess)
+                if (browseDialog != null && !browseDialog.CancelProcess)
                 {
-                    this.EDBTempPath = bg2.EDBTempPath;
+                    this.EDBTempPath = browseDialog.EDBTempPath;
 
-                    this.mailBoxPath = bg2.MBOXFolderPath;
+                    this.mailBoxPath = browseDialog.MBOXFolderPath;
 
                     treeLoadingWorker = new System.ComponentModel.BackgroundWorker();
                     treeLoadingWorker.DoWork += new DoWorkEventHandler(LoadTree_DoWork);
                     treeLoadingWorker.RunWorkerAsync();
-                    bg2 = null;
+                    browseDialog = null;
                 }
             });
 
-            bg2.ShowDialog();
+            browseDialog.ShowDialog();
         }
         private void LoadTree_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -653,26 +653,26 @@ namespace ElnoTra
                         try
                         {
                             string subTree = directoryPath.Substring(directoryPath.LastIndexOfAny(new[] { '\\', '/' }) + 1);
-                            TreeNode parentNode1 = new TreeNode(subTree);
-                            parentNode1.Checked = true;
-                            parentNode1.ImageIndex = 0;
-                            parentNode1.StateImageIndex = 0;
-                            parentNode1.SelectedImageIndex = 0;
+                            TreeNode folderNode = new TreeNode(subTree);
+                            folderNode.Checked = true;
+                            folderNode.ImageIndex = 0;
+                            folderNode.StateImageIndex = 0;
+                            folderNode.SelectedImageIndex = 0;
 
                             clsFolderList folderInfo = new clsFolderList();
-                            folderInfo.TreeNode = parentNode1;
+                            folderInfo.TreeNode = folderNode;
                             folderInfo.type = "folder";
                             folderList.Add(folderInfo);
                             if (mailBoxTreeView.InvokeRequired)
                             {
                                 this.mailBoxTreeView.Invoke(new MethodInvoker(delegate ()
                                 {
-                                    parentNode.Nodes.Add(parentNode1);
+                                    parentNode.Nodes.Add(folderNode);
                                 }));
                             }
                             else
                             {
-                                parentNode.Nodes.Add(parentNode1);
+                                parentNode.Nodes.Add(folderNode);
                             }
 
                             directory = new DirectoryInfo(directoryPath);
@@ -687,7 +687,7 @@ namespace ElnoTra
                                         this.mailBoxTreeView.Invoke(new MethodInvoker(delegate ()
                                         {
                                             TreeNode nodes;
-                                            nodes = parentNode1.Nodes.Add(file.Name, file.Name, 14, 14);
+                                            nodes = folderNode.Nodes.Add(file.Name, file.Name, 14, 14);
                                             nodes.Checked = true;
                                             folderInfo = new clsFolderList();
                                             folderInfo.TreeNode = nodes;
@@ -699,7 +699,7 @@ namespace ElnoTra
                                     else
                                     {
                                         TreeNode nodes;
-                                        nodes = parentNode1.Nodes.Add(file.Name, file.Name, 14, 14);
+                                        nodes = folderNode.Nodes.Add(file.Name, file.Name, 14, 14);
                                         nodes.Checked = true;
                                         folderInfo = new clsFolderList();
                                         folderInfo.TreeNode = nodes;
@@ -714,7 +714,7 @@ namespace ElnoTra
 
                             try
                             {
-                                PopulateFolderTreeView(directoryPath, parentNode1);
+                                PopulateFolderTreeView(directoryPath, folderNode);
                             }
                             catch (Exception ex)
                             {
@@ -809,7 +809,7 @@ namespace ElnoTra
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -844,7 +844,7 @@ namespace ElnoTra
                     {
                         try
                         {
-                            MailboxAddress address = (MailboxAddress)addresses[i];
+                            MailboxAddress address = addresses[i];
                             if (address != null)
                             {
                                 text = text + address.MailboxString + ";";
@@ -930,7 +930,7 @@ namespace ElnoTra
                                                 header.szATTSTAT = "Yes";
                                         }
                                         header.no = processedCount;
-                                        header.szDate = date.ToString();
+                                        header.szDate = date;
                                         header.szFrom = from;
                                         header.szTO = to;
                                         header.szBCC = bcc;
@@ -1028,7 +1028,7 @@ namespace ElnoTra
                                                 {
                                                     try
                                                     {
-                                                        MailboxAddress address = (MailboxAddress)toList[i];
+                                                        MailboxAddress address = toList[i];
                                                         if (address != null)
                                                         {
                                                             string recipient = address.MailboxString;
@@ -1053,7 +1053,7 @@ namespace ElnoTra
                                         subject = entity.Subject;
                                 }
                                 date = message.MainEntity.Date.ToString();
-                                if (date.ToString() == default(DateTime).ToString())
+                                if (date == default(DateTime).ToString())
                                 {
                                     date = ParseDateFromText(messageContent).ToString();
                                 }
@@ -1065,7 +1065,7 @@ namespace ElnoTra
                                     header.szATTSTAT = "Yes";
                             }
                             header.no = messageCount;
-                            header.szDate = date.ToString();
+                            header.szDate = date;
                             header.szFrom = from;
                             header.szSubject = subject;
                             header.szTO = to;
@@ -1107,7 +1107,7 @@ namespace ElnoTra
             Match match = Regex.Match(text, pattern, RegexOptions.IgnoreCase);
             if (match.Success)
             {
-                string value = match.Value.ToString();
+                string value = match.Value;
                 DateTime date;
                 if (DateTime.TryParse(value, out date))
                 {
@@ -1194,9 +1194,9 @@ namespace ElnoTra
             var obj = messageListView.SelectedObject;
             if (obj == null)
                 return;
-            clsMessageHeader node5 = (clsMessageHeader)obj;
+            clsMessageHeader header = (clsMessageHeader)obj;
 
-            ShowMessage(node5);
+            ShowMessage(header);
         }
         private bool WriteFile(string sPath, byte[] data)
         {
@@ -1226,21 +1226,21 @@ namespace ElnoTra
             }
             return fileName;
         }
-        private void ShowMessage(clsMessageHeader e)
+        private void ShowMessage(clsMessageHeader selected)
         {
-            if (e != null)
+            if (selected != null)
             {
                 try
                 {
-                    int rowNumber = e.no;
+                    int rowNumber = selected.no;
 
-                    clsMessageHeader jm = messageHeaderList[rowNumber];
+                    clsMessageHeader header = messageHeaderList[rowNumber];
                     Mime message = mailList[rowNumber];
-                    fromTextBox.Text = jm.szFrom;
-                    subjectTextBox.Text = jm.szSubject;
-                    sentTextBox.Text = jm.szDate;
-                    toTextBox.Text = jm.szTO;
-                    ccTextBox.Text = jm.szCC;
+                    fromTextBox.Text = header.szFrom;
+                    subjectTextBox.Text = header.szSubject;
+                    sentTextBox.Text = header.szDate;
+                    toTextBox.Text = header.szTO;
+                    ccTextBox.Text = header.szCC;
                     attachmentsListView.Items.Clear();
                     string bodyPath = "";
                     try
@@ -1255,21 +1255,21 @@ namespace ElnoTra
 
                                 if (message.Attachments[i].ContentDisposition_FileName != null)
                                 {
-                                    attachment = message.Attachments[i].ContentDisposition_FileName.ToString();
+                                    attachment = message.Attachments[i].ContentDisposition_FileName;
                                 }
                                 if (attachment == "" && message.Attachments[i].ContentType_Name != null)
                                 {
                                     attachment = message.Attachments[i].ContentType_Name;
                                 }
                                 attachment = attachment.Replace("$*$*$", "");
-                                var productfile = EDBTempPath + AttachmentFileName(attachment);
+                                var attachmentPath = EDBTempPath + AttachmentFileName(attachment);
 
                                 try
                                 {
                                     if (message.Attachments[i].Data != null)
                                     {
                                         var bytes = message.Attachments[i].Data;
-                                        WriteFile(productfile, bytes);
+                                        WriteFile(attachmentPath, bytes);
                                     }
                                 }
                                 catch (Exception)
@@ -1280,7 +1280,7 @@ namespace ElnoTra
                                         if (message.Attachments[i].DataEncoded != null)
                                         {
                                             var bytes = message.Attachments[i].DataEncoded;
-                                            WriteFile(productfile, bytes);
+                                            WriteFile(attachmentPath, bytes);
                                         }
                                     }
                                     catch (Exception)
@@ -1290,7 +1290,7 @@ namespace ElnoTra
                                 }
                                 try
                                 {
-                                    attachmentsListView.Items.Add(attachment, iconListManager.AddFileIcon(productfile));
+                                    attachmentsListView.Items.Add(attachment, iconListManager.AddFileIcon(attachmentPath));
                                 }
                                 catch (Exception)
                                 {
@@ -1307,7 +1307,7 @@ namespace ElnoTra
                             }
                             using (StreamWriter writer = new StreamWriter(bodyPath, false, Encoding.UTF8))
                             {
-                                writer.Write(message.BodyHtml.ToString());
+                                writer.Write(message.BodyHtml);
                                 writer.Close();
                             }
                         }
@@ -1320,7 +1320,7 @@ namespace ElnoTra
                             }
                             using (StreamWriter writer = new StreamWriter(bodyPath, false, Encoding.UTF8))
                             {
-                                writer.Write(message.BodyText.ToString());
+                                writer.Write(message.BodyText);
                                 writer.Close();
                             }
                         }
@@ -1333,10 +1333,10 @@ namespace ElnoTra
                                 System.IO.File.Delete(bodyPath);
                             }
 
-                            int datacount1 = message.MimeEntities.Length;
-                            if (datacount1 > 0)
+                            int entityCount = message.MimeEntities.Length;
+                            if (entityCount > 0)
                             {
-                                for (var i = 0; i < datacount1; i++)
+                                for (var i = 0; i < entityCount; i++)
                                 {
                                     MimeEntity m = message.MimeEntities[i];
                                     if (m.Data != null)
@@ -1387,16 +1387,16 @@ namespace ElnoTra
 
         private void ContactButton_Click(object sender, EventArgs e)
         {
-            Licensing.Activation bf = new Licensing.Activation();
+            ActivateSoftware dialog = new ActivateSoftware();
 
-            bf.StartPosition = FormStartPosition.CenterParent;
-            bf.setProduct(pd);
-            bf.setLicense(lc);
-            bf.setSoftware(softWareAs);
+            dialog.StartPosition = FormStartPosition.CenterParent;
+            dialog.setProduct(pd);
+            dialog.setLicense(lc);
+            dialog.setSoftware(softWareAs);
 
-            bf.FormClosed += new FormClosedEventHandler((sdr, es) => { });
+            dialog.FormClosed += new FormClosedEventHandler((sdr, es) => { });
 
-            bf.ShowDialog();
+            dialog.ShowDialog();
         }
         private void ExportData(object sender, EventArgs e)
         {
@@ -1457,13 +1457,13 @@ namespace ElnoTra
 
         private void SoftwareActivation_Click(object sender, EventArgs e)
         {
-            ActivateSoftware bf = new ActivateSoftware();
+            ActivateSoftware dialog = new ActivateSoftware();
 
-            bf.StartPosition = FormStartPosition.CenterParent;
-            bf.pd = pd;
-            bf.lc = lc;
-            bf.FormClosed += new FormClosedEventHandler((sdr, es) => { });
-            bf.ShowDialog();
+            dialog.StartPosition = FormStartPosition.CenterParent;
+            dialog.pd = pd;
+            dialog.lc = lc;
+            dialog.FormClosed += new FormClosedEventHandler((sdr, es) => { });
+            dialog.ShowDialog();
         }
 
         private void UploadButton_Click(object sender, EventArgs e)

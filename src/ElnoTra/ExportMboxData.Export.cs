@@ -253,13 +253,13 @@ namespace ElnoTra
 																			}
 																			else
 																			{
-																				int length1 = maildata.MimeEntities.Length;
-																				if (length1 > 0)
+																				int entityCount = maildata.MimeEntities.Length;
+																				if (entityCount > 0)
 																				{
 																					// Each entity with data overwrites the body set by
 																					// the one before it, so the last non-null entity
 																					// wins.
-																					for (int seq = 0; seq < length1; seq++)
+																					for (int seq = 0; seq < entityCount; seq++)
 																					{
 																						MimeEntity entity = maildata.MimeEntities[seq];
 																						if (entity.Data != null)
@@ -433,15 +433,15 @@ namespace ElnoTra
 																var maildata = Mime.Parse(dirFile);
 
 																MimeEntity[] entities = maildata.MimeEntities;
-																var message1 = new Aspose.Email.Mapi.MapiMessage();
+																var mapiMessage = new Aspose.Email.Mapi.MapiMessage();
 																string displayName = "";
 																if (entities != null)
 																{
 																	try
 																	{
-																		GetMessageHeader(maildata, message1);
+																		GetMessageHeader(maildata, mapiMessage);
 																		displayName = maildata.MainEntity.Subject;
-																		message1.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
+																		mapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
 																	}
 																	catch
 																	{ }
@@ -455,13 +455,13 @@ namespace ElnoTra
 
 																			try
 																			{
-																				message1.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].Data);
+																				mapiMessage.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].Data);
 																			}
 																			catch
 																			{
 																				try
 																				{
-																					message1.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].DataEncoded);
+																					mapiMessage.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].DataEncoded);
 																				}
 																				catch
 																				{ }
@@ -474,25 +474,25 @@ namespace ElnoTra
 																	{
 																		if (maildata.BodyHtml != null)
 																		{
-																			message1.SetBodyContent(maildata.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
+																			mapiMessage.SetBodyContent(maildata.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
 																		}
 																		else if (maildata.BodyText != null)
 																		{
 																			if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
+																				mapiMessage.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																			}
 																			else
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
+																				mapiMessage.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
 																			}
 																		}
 																		else
 																		{
-																			int length1 = maildata.MimeEntities.Length;
-																			if (length1 > 0)
+																			int entityCount = maildata.MimeEntities.Length;
+																			if (entityCount > 0)
 																			{
-																				for (int seq = 0; seq < length1; seq++)
+																				for (int seq = 0; seq < entityCount; seq++)
 																				{
 																					MimeEntity entity = maildata.MimeEntities[seq];
 																					if (entity.Data != null)
@@ -500,7 +500,7 @@ namespace ElnoTra
 																						byte[] messageBytes = entity.Data;
 
 
-																						message1.SetBodyContent(DecodeBytesToText(messageBytes), Aspose.Email.Mapi.BodyContentType.Rtf);
+																						mapiMessage.SetBodyContent(DecodeBytesToText(messageBytes), Aspose.Email.Mapi.BodyContentType.Rtf);
 																					}
 																				}
 																			}
@@ -512,7 +512,7 @@ namespace ElnoTra
 																}
 																// Added even when entities is null; in that case it
 																// is added as an empty MapiMessage.
-																currentFolder.AddMessage(message1);
+																currentFolder.AddMessage(mapiMessage);
 																#region
 
 																// In this branch both counts are set to the
@@ -757,10 +757,10 @@ namespace ElnoTra
 																			}
 																			else
 																			{
-																				int length1 = maildata.MimeEntities.Length;
-																				if (length1 > 0)
+																				int entityCount = maildata.MimeEntities.Length;
+																				if (entityCount > 0)
 																				{
-																					for (int seq = 0; seq < length1; seq++)
+																					for (int seq = 0; seq < entityCount; seq++)
 																					{
 																						MimeEntity entity = maildata.MimeEntities[seq];
 																						if (entity.Data != null)
@@ -909,15 +909,15 @@ namespace ElnoTra
 																var maildata = Mime.Parse(dirFile);
 
 																MimeEntity[] entities = maildata.MimeEntities;
-																var message1 = new Aspose.Email.Mapi.MapiMessage();
+																var mapiMessage = new Aspose.Email.Mapi.MapiMessage();
 																string displayName = "";
 																if (entities != null)
 																{
 																	try
 																	{
-																		GetMessageHeader(maildata, message1);
+																		GetMessageHeader(maildata, mapiMessage);
 																		displayName = maildata.MainEntity.Subject;
-																		message1.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
+																		mapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
 																	}
 																	catch
 																	{ }
@@ -931,13 +931,13 @@ namespace ElnoTra
 
 																			try
 																			{
-																				message1.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].Data);
+																				mapiMessage.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].Data);
 																			}
 																			catch
 																			{
 																				try
 																				{
-																					message1.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].DataEncoded);
+																					mapiMessage.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].DataEncoded);
 																				}
 																				catch
 																				{ }
@@ -950,25 +950,25 @@ namespace ElnoTra
 																	{
 																		if (maildata.BodyHtml != null)
 																		{
-																			message1.SetBodyContent(maildata.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
+																			mapiMessage.SetBodyContent(maildata.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
 																		}
 																		else if (maildata.BodyText != null)
 																		{
 																			if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
+																				mapiMessage.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																			}
 																			else
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
+																				mapiMessage.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
 																			}
 																		}
 																		else
 																		{
-																			int length1 = maildata.MimeEntities.Length;
-																			if (length1 > 0)
+																			int entityCount = maildata.MimeEntities.Length;
+																			if (entityCount > 0)
 																			{
-																				for (int seq = 0; seq < length1; seq++)
+																				for (int seq = 0; seq < entityCount; seq++)
 																				{
 																					MimeEntity entity = maildata.MimeEntities[seq];
 																					if (entity.Data != null)
@@ -976,7 +976,7 @@ namespace ElnoTra
 																						byte[] messageBytes = entity.Data;
 
 
-																						message1.SetBodyContent(DecodeBytesToText(messageBytes), Aspose.Email.Mapi.BodyContentType.Rtf);
+																						mapiMessage.SetBodyContent(DecodeBytesToText(messageBytes), Aspose.Email.Mapi.BodyContentType.Rtf);
 																					}
 																				}
 																			}
@@ -987,7 +987,7 @@ namespace ElnoTra
 
 																}
 																// Same naming rule as the directory branch.
-																string fileName = (message1.Subject ?? "")
+																string fileName = (mapiMessage.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
@@ -998,7 +998,7 @@ namespace ElnoTra
 																// A save failure skips the log update for this
 																// message, but the buffer is still cleared and
 																// count1 still advances.
-																message1.Save(desfolderpath + "\\" + fileName + ".eml", Aspose.Email.SaveOptions.DefaultEml);
+																mapiMessage.Save(desfolderpath + "\\" + fileName + ".eml", Aspose.Email.SaveOptions.DefaultEml);
 																#region
 
 																CurrentLogEntry.loaded_message_count = count1;
@@ -1224,10 +1224,10 @@ namespace ElnoTra
 																			}
 																			else
 																			{
-																				int length1 = maildata.MimeEntities.Length;
-																				if (length1 > 0)
+																				int entityCount = maildata.MimeEntities.Length;
+																				if (entityCount > 0)
 																				{
-																					for (int seq = 0; seq < length1; seq++)
+																					for (int seq = 0; seq < entityCount; seq++)
 																					{
 																						MimeEntity entity = maildata.MimeEntities[seq];
 																						if (entity.Data != null)
@@ -1370,15 +1370,15 @@ namespace ElnoTra
 																var maildata = Mime.Parse(dirFile);
 
 																MimeEntity[] entities = maildata.MimeEntities;
-																var message1 = new Aspose.Email.Mapi.MapiMessage();
+																var mapiMessage = new Aspose.Email.Mapi.MapiMessage();
 																string displayName = "";
 																if (entities != null)
 																{
 																	try
 																	{
-																		GetMessageHeader(maildata, message1);
+																		GetMessageHeader(maildata, mapiMessage);
 																		displayName = maildata.MainEntity.Subject;
-																		message1.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
+																		mapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
 																	}
 																	catch
 																	{ }
@@ -1392,13 +1392,13 @@ namespace ElnoTra
 
 																			try
 																			{
-																				message1.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].Data);
+																				mapiMessage.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].Data);
 																			}
 																			catch
 																			{
 																				try
 																				{
-																					message1.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].DataEncoded);
+																					mapiMessage.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].DataEncoded);
 																				}
 																				catch
 																				{ }
@@ -1411,25 +1411,25 @@ namespace ElnoTra
 																	{
 																		if (maildata.BodyHtml != null)
 																		{
-																			message1.SetBodyContent(maildata.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
+																			mapiMessage.SetBodyContent(maildata.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
 																		}
 																		else if (maildata.BodyText != null)
 																		{
 																			if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
+																				mapiMessage.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																			}
 																			else
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
+																				mapiMessage.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
 																			}
 																		}
 																		else
 																		{
-																			int length1 = maildata.MimeEntities.Length;
-																			if (length1 > 0)
+																			int entityCount = maildata.MimeEntities.Length;
+																			if (entityCount > 0)
 																			{
-																				for (int seq = 0; seq < length1; seq++)
+																				for (int seq = 0; seq < entityCount; seq++)
 																				{
 																					MimeEntity entity = maildata.MimeEntities[seq];
 																					if (entity.Data != null)
@@ -1437,7 +1437,7 @@ namespace ElnoTra
 																						byte[] messageBytes = entity.Data;
 
 
-																						message1.SetBodyContent(DecodeBytesToText(messageBytes), Aspose.Email.Mapi.BodyContentType.Rtf);
+																						mapiMessage.SetBodyContent(DecodeBytesToText(messageBytes), Aspose.Email.Mapi.BodyContentType.Rtf);
 																					}
 																				}
 																			}
@@ -1446,7 +1446,7 @@ namespace ElnoTra
 																	catch
 																	{ }
 																}
-																string fileName = (message1.Subject ?? "")
+																string fileName = (mapiMessage.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
@@ -1456,7 +1456,7 @@ namespace ElnoTra
 																fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 																// Same as the directory branch: EML content written
 																// under a ".mbx" extension.
-																message1.Save(desfolderpath + "\\" + fileName + ".mbx", Aspose.Email.SaveOptions.DefaultEml);
+																mapiMessage.Save(desfolderpath + "\\" + fileName + ".mbx", Aspose.Email.SaveOptions.DefaultEml);
 																#region
 
 																CurrentLogEntry.loaded_message_count = count1;
@@ -1680,10 +1680,10 @@ namespace ElnoTra
 																			}
 																			else
 																			{
-																				int length1 = maildata.MimeEntities.Length;
-																				if (length1 > 0)
+																				int entityCount = maildata.MimeEntities.Length;
+																				if (entityCount > 0)
 																				{
-																					for (int seq = 0; seq < length1; seq++)
+																					for (int seq = 0; seq < entityCount; seq++)
 																					{
 																						MimeEntity entity = maildata.MimeEntities[seq];
 																						if (entity.Data != null)
@@ -1826,15 +1826,15 @@ namespace ElnoTra
 																var maildata = Mime.Parse(dirFile);
 
 																MimeEntity[] entities = maildata.MimeEntities;
-																var message1 = new Aspose.Email.Mapi.MapiMessage();
+																var mapiMessage = new Aspose.Email.Mapi.MapiMessage();
 																string displayName = "";
 																if (entities != null)
 																{
 																	try
 																	{
-																		GetMessageHeader(maildata, message1);
+																		GetMessageHeader(maildata, mapiMessage);
 																		displayName = maildata.MainEntity.Subject;
-																		message1.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
+																		mapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_READ);
 																	}
 																	catch
 																	{ }
@@ -1848,13 +1848,13 @@ namespace ElnoTra
 
 																			try
 																			{
-																				message1.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].Data);
+																				mapiMessage.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].Data);
 																			}
 																			catch
 																			{
 																				try
 																				{
-																					message1.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].DataEncoded);
+																					mapiMessage.Attachments.Add(maildata.Attachments[i].ContentDisposition_FileName, maildata.Attachments[i].DataEncoded);
 																				}
 																				catch
 																				{ }
@@ -1867,25 +1867,25 @@ namespace ElnoTra
 																	{
 																		if (maildata.BodyHtml != null)
 																		{
-																			message1.SetBodyContent(maildata.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
+																			mapiMessage.SetBodyContent(maildata.BodyHtml, Aspose.Email.Mapi.BodyContentType.Html);
 																		}
 																		else if (maildata.BodyText != null)
 																		{
 																			if (maildata.BodyText.Contains("<!DOCTYPE html"))
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
+																				mapiMessage.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.Html);
 																			}
 																			else
 																			{
-																				message1.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
+																				mapiMessage.SetBodyContent(maildata.BodyText, Aspose.Email.Mapi.BodyContentType.PlainText);
 																			}
 																		}
 																		else
 																		{
-																			int length1 = maildata.MimeEntities.Length;
-																			if (length1 > 0)
+																			int entityCount = maildata.MimeEntities.Length;
+																			if (entityCount > 0)
 																			{
-																				for (int seq = 0; seq < length1; seq++)
+																				for (int seq = 0; seq < entityCount; seq++)
 																				{
 																					MimeEntity entity = maildata.MimeEntities[seq];
 																					if (entity.Data != null)
@@ -1893,7 +1893,7 @@ namespace ElnoTra
 																						byte[] messageBytes = entity.Data;
 
 
-																						message1.SetBodyContent(DecodeBytesToText(messageBytes), Aspose.Email.Mapi.BodyContentType.Rtf);
+																						mapiMessage.SetBodyContent(DecodeBytesToText(messageBytes), Aspose.Email.Mapi.BodyContentType.Rtf);
 																					}
 																				}
 																			}
@@ -1902,7 +1902,7 @@ namespace ElnoTra
 																	catch
 																	{ }
 																}
-																string fileName = (message1.Subject ?? "")
+																string fileName = (mapiMessage.Subject ?? "")
 																	.Replace("-", "_")
 																	.Replace("\\", "_")
 																	.Replace("/", "_")
@@ -1912,7 +1912,7 @@ namespace ElnoTra
 																fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 																// HTML output for messages split out of a single
 																// mailbox file.
-																message1.Save(desfolderpath + "\\" + fileName + ".html", Aspose.Email.SaveOptions.DefaultHtml);
+																mapiMessage.Save(desfolderpath + "\\" + fileName + ".html", Aspose.Email.SaveOptions.DefaultHtml);
 
 																#region
 

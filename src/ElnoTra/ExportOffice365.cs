@@ -945,7 +945,7 @@ namespace ElnoTra
         /// address and display name. The separators are regular expressions, not literal text.
         /// </summary>
         string CreateNewMailClass(string strFileName, string senderMailId,
-            string email_body, string email_body1, string strPath, string strReplyTo, string strTo, string strCC,
+            string email_body, string email_body_type, string strPath, string strReplyTo, string strTo, string strCC,
               string strBCC, string myDate, string subject, string strCOMMA, string strSENDER, string strATTACH)
         {
             string from = "";
@@ -1212,14 +1212,14 @@ namespace ElnoTra
                     MimeEntity child = me.ChildEntities.Add();
                     // Only "Plain_Text" and "HTML_Text" set a content type. Any other value leaves
                     // an empty body part.
-                    if (email_body1 == "Plain_Text")
+                    if (email_body_type == "Plain_Text")
                     {
                         child.ContentType = MediaType_enum.Text_plain;
                         child.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
                         child.ContentDisposition = ContentDisposition_enum.Inline;
                         child.DataText = email_body;
                     }
-                    else if (email_body1 == "HTML_Text")
+                    else if (email_body_type == "HTML_Text")
                     {
                         child.ContentType = MediaType_enum.Text_html;
                         child.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
